@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using AxMapPoint;
 using MapPoint;
-using TCore.Mapping;
 using GH1x00Configurator.Mapping;
 
 

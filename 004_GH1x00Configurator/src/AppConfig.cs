@@ -32,6 +32,12 @@ namespace GH1x00Configurator
 			get { return instance; }
 		}
 		#endregion
+
+		#region Constructors
+		public AppConfig()
+		{
+		}
+		#endregion Constructors
 		 
 	    /// <summary>
 	    /// The default string is parsed as an enum member name. Renaming that member breaks loading
@@ -262,8 +268,8 @@ namespace GH1x00Configurator
 		/// <returns></returns>
 		public static ICollection<SmsResponseType> GetSmsResponseTypes(SmsEventType smsEventType)
 		{
-			// Each flag is tested in a fixed order and adds its response type when all of its bits
-			// are set. For example, Alarm | Geofence yields Alarm and Geofence.
+			// None is always offered first, even when no event bit is set (None is 0). Each other
+			// flag is tested in a fixed order; for Alarm | Geofence the result is None, Alarm, Geofence.
 			List<SmsResponseType> smsResponseTypeList = new List<SmsResponseType>();
             if((smsEventType & SmsEventType.None) == SmsEventType.None)
 				smsResponseTypeList.Add(SmsResponseType.None);

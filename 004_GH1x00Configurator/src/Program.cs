@@ -10,8 +10,8 @@ using GH1x00Configurator.Configuration;
 using GH1x00Configurator.DataStorage;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.GUI;
-using Teltonika.Localization;
-using Teltonika.Windows.Forms;
+using Jalterex.Localization;
+using Jalterex.Windows.Forms;
 
 namespace GH1x00Configurator
 {

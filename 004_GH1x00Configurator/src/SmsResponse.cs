@@ -10,7 +10,6 @@ using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Common.MessageMapping;
 
-using GH1x00Configurator.Configurator;
 
 using GH1x00Configurator.Common.Config;
 using System.Resources;

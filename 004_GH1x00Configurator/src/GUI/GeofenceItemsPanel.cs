@@ -8,7 +8,7 @@ using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Common.Messages;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.Configuration;
-using GH1x00Configurator.Common.GUI.Conn.ConnHandler;
+using static GH1x00Configurator.Common.GUI.Conn.ConnHandler;
 using GH1x00Configurator.GPS;
 using GH1x00Configurator.Common.MessageMapping;
 using GH1x00Configurator.Common.GUI;

@@ -26,6 +26,7 @@ using Jalterex.Gps;
 using Jalterex.Logging;
 using Jalterex.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
+using ProgressChangedEventHandler = System.ComponentModel.ProgressChangedEventHandler;
 using Timer = System.Windows.Forms.Timer;
 
 namespace GH1x00Configurator.GUI

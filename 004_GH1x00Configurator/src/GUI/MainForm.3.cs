@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Ascend.Windows.Forms;
 
-using GH1x00Configurator.Common.Proto.Base;
 using GH1x00Configurator.DataStorage;
 using GH1x00Configurator.GPS;
 using GH1x00Configurator.GSM;
@@ -26,7 +25,6 @@ using Jalterex.Windows.Forms;
 using System.Security.Principal;
 using GH1x00Configurator.Common.DeviceUtils;
 using System.Runtime;
-using TCoreLib;
 using GH1x00Configurator.Common.GUI;
 
 namespace GH1x00Configurator.GUI

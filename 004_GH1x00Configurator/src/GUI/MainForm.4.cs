@@ -7,30 +7,21 @@ using System.Linq;
 using System.Drawing;
 using GH1x00Configurator.Common;
 using GH1x00Configurator.Common.Config;
-using GH1x00Configurator.Common.GUI.Wait;
 using GH1x00Configurator.GPS;
 using GH1x00Configurator.Common.GUI;
 using GH1x00Configurator.DataStorage;
 using GH1x00Configurator.Configuration;
 using GH1x00Configurator.Common.DeviceUtils;
 using GH1x00Configurator.Common.DB;
-using GH1x00Configurator.Common.DB.Config;
 using System.ComponentModel;
-using GH1x00Configurator.Common.DB.Config.Items;
 using Ascend.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using log4net;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.Mapping;
-using GH1x00Configurator.Mapping.Arcgis;
-using GH1x00Configurator.Mapping.GMap;
 using GH1x00Configurator.Mapping.GUI;
-using Teltonika.Windows.Forms;
-using GH1x00Configurator.Common.Enums;
-using GH1x00Configurator.GSM.Sms.Wrappers;
-using TCoreLib.ComPort;
+using Jalterex.Windows.Forms;
 using GH1x00Configurator.Properties;
-using Picker;
 
 namespace GH1x00Configurator.GUI
 {

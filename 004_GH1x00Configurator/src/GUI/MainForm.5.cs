@@ -14,28 +14,23 @@ using System.Windows.Forms;
 
 using Ascend.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
+using Point = System.Drawing.Point;
 using Jalterex.Windows.Forms;
 
 using GH1x00Configurator.Common;
-using GH1x00Configurator.Common.Configuration;
 using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Common.DeviceUtils;
-using GH1x00Configurator.Common.EventArguments;
 using GH1x00Configurator.Common.GUI.Conn;
-using GH1x00Configurator.Common.GUI.Conn.Events;
 using GH1x00Configurator.Common.GUI.Help;
 using GH1x00Configurator.Common.Messages;
 
 using GH1x00Configurator.Configuration;
 
 using GH1x00Configurator.GPS;
-using GH1x00Configurator.GPS.Events;
 
 using GH1x00Configurator.GSM;
-using GH1x00Configurator.GSM.EventArguments;
 
 using GH1x00Configurator.Mapping;
-using GH1x00Configurator.Mapping.EventArguments;
 
 using log4net;
 
@@ -120,12 +115,10 @@ namespace GH1x00Configurator.GUI
         /// </summary>
         private delegate void unknownLengthOperationStartedHandler(bool started, string message);
         private delegate void setInfoToolStripHandler(string message, MethodWithUserStateInvoker callBack, object userState, Icon icon, ErrorBlinkStyle iconBlinkStyle);
-        private delegate void setActiveControlHandler(Control control);
         private delegate void ReInitConfigDelegate(byte configNumber) ;
         private delegate void OnTrackLogSavedDelegate();
         private delegate void UpdateGUIOnConnectedDelegate();
         private delegate void UpdateGUIOnDisconnectedDelegate();
-        private delegate void simPinRequired(object senter, SimPinRequiredEventArgs e);
 
         private void ShowHideNavPanel()
         {

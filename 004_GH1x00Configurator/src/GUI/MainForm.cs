@@ -7,20 +7,15 @@ using System.Runtime.InteropServices;
 
 using log4net;
 using Ascend.Windows.Forms;
-using Teltonika.Windows.Forms;
-using GH1x00Configurator.Common.CommManager;
+using Jalterex.Windows.Forms;
 using GH1x00Configurator.Common.GUI;
 using GH1x00Configurator.Common.GUI.Help;
 using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Common.Config;
-using GH1x00Configurator.Common.Entity;
-using GH1x00Configurator.Common.Data;
-using GH1x00Configurator.Common.Tools;
 using GH1x00Configurator.GPS;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.Mapping;
 using GH1x00Configurator.Mapping.GUI;
-using GH1x00Configurator.Mapping.Tools;
 using GH1x00Configurator.Configuration;
 using WeifenLuo.WinFormsUI.Docking;
 using GH1x00Configurator.Common.DeviceUtils;
@@ -246,11 +241,6 @@ namespace GH1x00Configurator.GUI
         /// </summary>
         private ConfigManager configManager = ConfigManager.GetInstance();
 
-        /// <summary>
-        /// Dictionary.Add throws on a duplicate key, and the indexer throws KeyNotFoundException on
-        /// a missing one. Use TryGetValue where a key may be absent.
-        /// </summary>
-        private Dictionary<string, Control> controlCollection = new Dictionary<string, Control>();
         
         /// <summary>
         /// Holds the previously active page which is needed when the mouse leaves the navigation page
@@ -258,7 +248,6 @@ namespace GH1x00Configurator.GUI
         /// </summary>
         private NavigationPanePage prevNavigationPanePage = null;
 
-        private GpsSerialPort _comport;
         /// <summary>
         /// A static field outlives any single form and keeps the form it references reachable for
         /// the life of the AppDomain.
@@ -271,8 +260,6 @@ namespace GH1x00Configurator.GUI
         private SmsSentItems smsSentItems;
 
         #region Properties
-        private SerialPortConfig gpsSerialPortConfig;
-        private SerialPortConfig gsmModemSerialPortConfig;
         private ToolStripStatusLabel infoToolStripStatusLabel;
         private ToolStripStatusLabel profileToolStripStatusLabel;
         private ToolStripStatusLabel gpsToolStripStatusLabel;
@@ -291,11 +278,6 @@ namespace GH1x00Configurator.GUI
         private DataGridViewTextBoxColumn LogCreated;
         private DataGridViewTextBoxColumn LogLocations;
         private DockPanel trackLogDockPanel;
-        /// <summary>
-        /// System.Timers.Timer raises Elapsed on a thread-pool thread unless SynchronizingObject is
-        /// set. Status labels touched from that handler need Invoke or BeginInvoke.
-        /// </summary>
-        private System.Timers.Timer statusInfoDismissTimer;
         private int navigationPaneHeight;
         #endregion
  

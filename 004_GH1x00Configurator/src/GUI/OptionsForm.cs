@@ -19,10 +19,6 @@ using GH1x00Configurator.Common.GUI;
 
 namespace GH1x00Configurator.GUI
 {
-    /// <summary>
-    /// Receives the selected time zone value, taken from the combo box's UTCOffset column.
-    /// </summary>
-    public delegate void SaveTime(double TimeZone);
     public partial class OptionsForm : Form
     {
         #region Fields

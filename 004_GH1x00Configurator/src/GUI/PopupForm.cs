@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Globalization;
-using GH1x00Configurator.Messages;
 using System.ComponentModel.Design;
 using System.Security;
 using System.Security.Permissions;

@@ -10,13 +10,11 @@ using GH1x00Configurator.Common;
 using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Common.GUI;
 using GH1x00Configurator.Common.Messages;
-using GH1x00Configurator.Common.Settings;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.Mapping.GUI;
 using Ascend.Windows.Forms;
 using log4net;
 using SmsMessage=GH1x00Configurator.GSM.SmsMessage;
-using SystemInformation=GH1x00Configurator.Common.Messages.SystemInformation;
 using System.Globalization;
 using System.Text;
 

@@ -15,10 +15,11 @@ using GH1x00Configurator.DataStorage;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Properties;
-using Teltonika.Windows.Forms;
+using Jalterex.Windows.Forms;
 using GH1x00Configurator.Mapping;
 using GH1x00Configurator.Mapping.GUI;
 using Ascend.Windows.Forms;
+using Point = System.Drawing.Point;
 
 namespace GH1x00Configurator.GUI
 {

@@ -1,7 +1,6 @@
 using GH1x00Configurator.Common;
 using GH1x00Configurator.Common.Config;
 using GH1x00Configurator.Common.GUI;
-using GH1x00Configurator.Controller;
 using GH1x00Configurator.GPS;
 using GH1x00Configurator.GSM;
 using GH1x00Configurator.Properties;

@@ -10,6 +10,7 @@ namespace GH1x00Configurator.Properties {
     /// DefaultSettingValue string is converted to the property type, e.g. "800" to int 800 and
     /// "Normal" to FormWindowState.Normal.
     /// </summary>
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "9.0.0.0")]
     [System.Configuration.SettingsProviderAttribute(typeof(CustomSettingsProvider))]
     internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
@@ -19,6 +20,17 @@ namespace GH1x00Configurator.Properties {
         /// indexer are serialised across threads.
         /// </summary>
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        #region Event handlers
+        public Settings() {
+        }
+        private void SettingChangingEventHandler(object sender, global::System.Configuration.SettingChangingEventArgs e) {
+        
+        }
+        private void SettingsSavingEventHandler(object sender, global::System.ComponentModel.CancelEventArgs e) {
+        
+        }
+        #endregion
         
         #region global forms settings
         public static Settings Default {
