@@ -56,13 +56,11 @@ namespace GH1x00Configurator.Mapping
         /// <summary>
         /// Gets and Sets Map Line Opacity
         /// </summary>
-        [UserScopedSetting(), SettingsProvider(typeof(CustomMappingSettingsProvider))]
+        [UserScopedSetting(), DefaultSettingValue("0.5"), SettingsProvider(typeof(CustomMappingSettingsProvider))]
         public float MapLineOpacity
         {
             get
             {
-                // No default attribute, so an empty stored value yields null and the getter falls
-                // back to 0.5.
                 if (this["MapLineOpacity"] == null)
                 {
                     return 0.5f;
@@ -102,14 +100,13 @@ namespace GH1x00Configurator.Mapping
         /// <summary>
         /// Gets and Sets shape line opacity
         /// </summary>
-        [UserScopedSetting(), SettingsProvider(typeof(CustomMappingSettingsProvider))]
+        [UserScopedSetting(), DefaultSettingValue("0.3"), SettingsProvider(typeof(CustomMappingSettingsProvider))]
         public float SelectionShapeLineOpacity
         {
             get
             {
                 if (this["SelectionShapeLineOpacity"] == null)
                 {
-                    // Same null fallback as MapLineOpacity, with 0.3 as the value.
                     return 0.3f;
                 }
                 else

@@ -85,8 +85,8 @@ namespace GH1x00Configurator
 					catch (DataStorageException exception)
 					{
 						log.Error("Initializing data storage", exception);
-						// The dialog appears before any cleanup, so Abort exits the message loop
-						// and Retry or Ignore both fall through to the deletion and restart.
+						// The dialog appears before any cleanup: Abort ends the program; Retry or
+						// Ignore delete the file (if corrupt) and restart.
 						LogAndShowException(exception, false);
 
 						// If db file was corrupted, delete that file.
@@ -107,11 +107,10 @@ namespace GH1x00Configurator
 
 						// Restart application.
 						SingleInstanceRunner.Instance.Release();
-						// Restart starts a new process but does not end this one, so execution
-						// continues to the language setup and main form below; the mutex is
-						// released first so the new copy can acquire it.
+						// The mutex is released first so the new copy can acquire it; this process
+						// stops here and the new copy takes over.
 						Application.Restart();
-
+						return;
 					}
 
 					// Locating prefered UI language and loading translated resources.
@@ -122,10 +121,8 @@ namespace GH1x00Configurator
 					// Fixing bad culture values
 					if (!resourcedCultures.Contains(prefUI))
 					{
-						// Clearing the setting makes it fall back to its default value, so the
-						// second CultureInfo is built from that default rather than from the bad
-						// value.
-						AppConfig.Default.UICulture = null; // Setting back to default [English]
+						// Reset to the default culture (en).
+						AppConfig.Default.UICulture = "en"; // Setting back to default [English]
 						prefUI = new CultureInfo(AppConfig.Default.UICulture);
 					}
 
@@ -272,9 +269,11 @@ namespace GH1x00Configurator
 				if (log.IsFatalEnabled) log.Fatal("User has chosen to abort application.");
 				try
 				{
-					// Exit asks the message loops to close; if it throws, control falls through
-					// and the method ends as for Retry.
+					// Exit asks the message loops to close; before any loop runs it does nothing,
+					// so the process is ended directly. If it throws, control falls through and
+					// the method ends as for Retry.
 					Application.Exit();
+					if (!Application.MessageLoop) Environment.Exit(1);
 					return;
 				}
 				catch { }

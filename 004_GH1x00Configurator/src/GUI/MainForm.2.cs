@@ -172,18 +172,19 @@ namespace GH1x00Configurator.GUI
       {
         gpsSerialPortConfig.Upgrade();
         gpsSerialPortConfig.Version = Application.ProductVersion;
+        gpsSerialPortConfig.Save();
       }
 
       gsmModemSerialPortConfig = new GsmSerialPortConfig();
       if (string.IsNullOrEmpty(gsmModemSerialPortConfig.Version))
       {
         // On the first run the modem handshake defaults to RTS/CTS and is saved before Upgrade, so
-        // a saved value from an earlier build, if any, replaces this default. Note that Version is
-        // stamped here but this block does not save it, and the GPS block saves nothing either.
+        // a saved value from an earlier build, if any, replaces this default.
         gsmModemSerialPortConfig.Handshake = System.IO.Ports.Handshake.RequestToSend;
         gsmModemSerialPortConfig.Save();
         gsmModemSerialPortConfig.Upgrade();
         gsmModemSerialPortConfig.Version = Application.ProductVersion;
+        gsmModemSerialPortConfig.Save();
       }
 
       #endregion
