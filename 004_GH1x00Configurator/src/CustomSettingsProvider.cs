@@ -80,7 +80,9 @@ namespace GH1x00Configurator
             foreach (SettingsPropertyValue value in collection)
             {
                 XmlElement setting = FindSetting(group, value.Name);
-                object serialized = value.SerializedValue;
+                // A null value (Mono serialises a null string as "") is stored as no value, so it
+                // reads back as the default.
+                object serialized = value.PropertyValue == null ? null : value.SerializedValue;
                 if (serialized == null)
                 {
                     if (setting != null)
