@@ -256,13 +256,19 @@ namespace GH1x00Configurator.GUI
 
 		private void TrackStorageReaderContext_Completed(object sender, TrackStorageReadingCompletedEventArgs e)
 		{
-			// Results with a missing header, missing data or no table are ignored, so the grid
-			// keeps its previous state.
-			if (e.Header != null && e.Data != null && e.Data.Tables.Count > 0)
+			// A failed read, or a result with a missing header, missing data or no table, unlocks
+			// the form and hides the loading panel; the grid stays empty.
+			if (e.Error != null || e.Header == null || e.Data == null || e.Data.Tables.Count == 0)
 			{
-				_listControler.CreateList(e.Header, e.Data.Tables[0]);
-
+				SetLoadingState(false, false, null, false, false);
+				if (e.Error != null)
+					RtlAwareMessageBox.Show(this, e.Error.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			else
+			{
 				ReInitializeGridColumns(e.Data.Tables[0]);
+
+				_listControler.CreateList(e.Header, e.Data.Tables[0]);
 
 				applyFilterToolStripButton.Enabled = e.Data.Tables[0].Rows.Count > 0;
 
@@ -1514,9 +1520,9 @@ namespace GH1x00Configurator.GUI
 				applyFilterToolStripButton.Enabled = e.Data.Rows.Count > 0;
 
 				_internalLogBindingSource.ClearSelection();
-				_listControler.CreateList(e.Header, e.Data);
-
 				ReInitializeGridColumns(e.Data);
+
+				_listControler.CreateList(e.Header, e.Data);
 
 				if (e.Data.Rows.Count > 0 && _profileBindingSource.Count > 0)
 				{
@@ -1618,6 +1624,8 @@ namespace GH1x00Configurator.GUI
 			ProgressReportWaitingState(false, null);
 			if (e.Error != null)
 			{
+				_serialPortReaderTaskId = Guid.Empty;
+				SetLoadingState(false, false, null, false, false);
 				RtlAwareMessageBox.Show(this, e.Error.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			else if (e.Cancelled)
@@ -1626,14 +1634,12 @@ namespace GH1x00Configurator.GUI
 			}
 			else
 			{
-				_listControler.CreateList(e.Header, e.Data);
-
 				ReInitializeGridColumns(e.Data);
+
+				_listControler.CreateList(e.Header, e.Data);
 
 				applyFilterToolStripButton.Enabled = e.Data.Rows.Count > 0;
 
-				// The read-task id is cleared only on success. After an error it stays set, so
-				// HasExecutingOperations still reports a running read.
 				_serialPortReaderTaskId = Guid.Empty;
 				_internalLogBindingSource.ClearSelection();
 				if (e.Data.Rows.Count > 0)
