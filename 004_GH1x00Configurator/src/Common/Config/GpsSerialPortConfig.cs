@@ -1,0 +1,15 @@
+namespace GH1x00Configurator.Common.Config
+{
+    /// <summary>
+    /// The tracker's serial port settings.
+    /// </summary>
+    public class GpsSerialPortConfig : SerialPortConfig
+    {
+        public const string Key = "GpsSerialPortOptions";
+
+        public GpsSerialPortConfig()
+            : base(Key, "/dev/ttyUSB7")
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace GH1x00Configurator.Common.Config
+{
+    /// <summary>
+    /// The GSM modem's serial port settings.
+    /// </summary>
+    public class GsmSerialPortConfig : SerialPortConfig
+    {
+        public const string Key = "GsmModemSerialPortOptions";
+
+        public GsmSerialPortConfig()
+            : base(Key, "/dev/ttyUSB8")
+        {
+        }
+    }
+}
