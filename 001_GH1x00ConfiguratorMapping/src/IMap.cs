@@ -210,6 +210,33 @@ namespace GH1x00Configurator.Mapping
         , RedDotSmall
         , YellowDotSmall
         , GreenDotSmall
+        , /// <summary>
+        /// Track points by the state of the tracker (drawn as green, yellow or red dots by the
+        /// MapPoint plug-in)
+        /// </summary>
+        Stop
+        , Reset
+        , ResetSmall
+        , Moving
+        , MovingSmall
+        , Waypoint
+        , WaypointSmall
+        , /// <summary>
+        /// Locations reported by SMS
+        /// </summary>
+        RedRectangle
+        , RedPin
+        , Red
+        , Yellow
+        , /// <summary>
+        /// Track points by speed
+        /// </summary>
+        arrow1green
+        , arrow2green
+        , arrow1yellow
+        , arrow2yellow
+        , arrow1red
+        , arrow2red
     };
 
     /// <summary>

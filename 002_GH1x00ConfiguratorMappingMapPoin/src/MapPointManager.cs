@@ -152,6 +152,11 @@ namespace GH1x00Configurator.Mapping.MapPoint {
 
         public bool Available {
             get {
+                // Mono has no COM registry (GetTypeFromProgID throws there); the interop assembly
+                // beside this one, the stand-in of stubs/MapPoint, is then the control.
+                if (Type.GetType("Mono.Runtime") != null)
+                    return true;
+
                 // True if any of these MapPoint control ProgIDs is registered on this machine.
                 if ((Type.GetTypeFromProgID("MapPoint.Control.9") != null) ||
                     (Type.GetTypeFromProgID("MapPoint.Control.11") != null) ||
@@ -911,11 +916,7 @@ namespace GH1x00Configurator.Mapping.MapPoint {
         }
 
         private static double ArcCos(double x) {
-            // Returns 0 for an input of 0, whereas the formula below would give pi/2 there. For
-            // |x| >= 1 the square root is NaN or the division is by zero, so inputs just outside
-            // [-1, 1] from rounding do not give 0 or pi.
-            if (x == 0) return 0; 
-            else return Math.Atan(-x / Math.Sqrt(-x * x + 1)) + 2 * Math.Atan(1);
+            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, x)));
         }
 
         /// <summary>

@@ -195,6 +195,7 @@ namespace GH1x00Configurator.GUI
       statusInfoDismissTimer.Elapsed += statusInfoDismissTimer_Elapsed;
       statusInfoDismissTimer.AutoReset = false;
 
+      logGrid.SelectionChanged += new EventHandler(trackListView_SelectedIndexChanged);
       logGrid.DoubleClick += new EventHandler(trackListView_DoubleClick);
       logGrid.KeyPress += new KeyPressEventHandler(trackListView_KeyPress);  
 

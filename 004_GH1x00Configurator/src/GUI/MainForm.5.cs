@@ -880,9 +880,9 @@ namespace GH1x00Configurator.GUI
 
         private void printMapToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The indexer may return null for the active map id, and in that case printing is
-            // skipped.
-            IMap map = MapManager.Default.Maps[this.mapPanel.ActiveMapId];
+            // An unknown or empty active map id leaves map null, and then nothing is printed.
+            IMap map;
+            MapManager.Default.Maps.TryGetValue(this.mapPanel.ActiveMapId ?? "", out map);
             if (map != null)
             {
                 try
