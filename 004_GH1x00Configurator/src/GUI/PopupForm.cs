@@ -251,28 +251,12 @@ namespace GH1x00Configurator.GUI
 
 		private void markAllButThisLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			// Each pass removes exactly one entry, so the loop always ends with one item left.
-			while(this._bindingSource.Count > 1)
+			// Removes every response except the current one.
+			object keep = this._bindingSource.Current;
+			for(int i = this._bindingSource.Count - 1; i >= 0; i--)
 			{
-				this._bindingSource.MoveNext();
-				object currentItem = this._bindingSource.Current;
-				
-				//--- If this is the same message as first in list
-				if(Object.ReferenceEquals(this._bindingSource[0], currentItem))
-				{
-					//--- Highlight selected message in SMS list
-					try
-					{
-						GH1x00Configurator.GUI.MainForm.Default.SmsInbox.SelectMessage(((ISmsResponse)this._bindingSource.Current).Message);
-					}
-					catch{}
-
-					// The item just reached is the same object as the first entry, so the second
-					// entry is removed instead.
-					this._bindingSource.RemoveAt(1);
-				}
-				else
-					this._bindingSource.RemoveAt(0);
+				if(!Object.ReferenceEquals(this._bindingSource[i], keep))
+					this._bindingSource.RemoveAt(i);
 			}
 		}
 

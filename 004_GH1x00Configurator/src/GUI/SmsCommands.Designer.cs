@@ -126,6 +126,7 @@ namespace GH1x00Configurator.GUI
             resources.ApplyResources(this.positionGroupBox, "positionGroupBox");
             this.positionGroupBox.Name = "positionGroupBox";
             this.positionGroupBox.TabStop = false;
+            this.positionGroupBox.Resize += new System.EventHandler(this.positionGroupBox_Resize);
             // 
             // locationSmsResponsePanel
             // 

@@ -190,10 +190,8 @@ namespace GH1x00Configurator.GUI
 							data = bindingRow["MessageData"] as SmsMessageRowData;
 							if( data != null && data.Id == 0 )
 							{
-								// The first eight PDU characters decide which stored table is
-								// searched: "0011000b" selects Sent, anything else Inbox. A PDU
-								// shorter than eight characters throws here.
-								SmsMessageType type = data.PDU.Substring( 0, 8 ) == "0011000b" ? SmsMessageType.Sent : SmsMessageType.Inbox;
+								// The list's own type decides which stored table is searched.
+								SmsMessageType type = MessageType == MessageType.Sent ? SmsMessageType.Sent : SmsMessageType.Received;
 								// Rows with Id 0 came from the grid without a stored id, so the id
 								// is looked up again by matching PDU and timestamp in the stored
 								// table of the same type.
@@ -202,12 +200,9 @@ namespace GH1x00Configurator.GUI
 								foreach( DataRow dataRow in dt.Rows )
 								{
 									newData = new SmsMessageRowData( Convert.ToInt64( dataRow["SmsMessageId"], NumberFormatInfo.InvariantInfo ), Convert.ToString( dataRow["PDU"], CultureInfo.InvariantCulture ), Convert.ToDateTime( dataRow["TimeStamp"], DateTimeFormatInfo.InvariantInfo ) );
-									// Timestamps are compared by the sum of year, month, hour,
-									// minute and second, not field by field, and the day is left
-									// out. For example 2020-05-01 10:20:30 and 2020-05-09 10:20:30
-									// both sum to 2085, so they match. If no row matches, Id stays
-									// 0.
-									if( data.PDU == newData.PDU && data.TimeStamp.Year + data.TimeStamp.Month + data.TimeStamp.Hour + data.TimeStamp.Minute + data.TimeStamp.Second == newData.TimeStamp.Year + newData.TimeStamp.Month + newData.TimeStamp.Hour + newData.TimeStamp.Minute + newData.TimeStamp.Second )
+									// Timestamps are compared to the second (the stored table keeps
+									// no fractions). If no row matches, Id stays 0.
+									if( data.PDU == newData.PDU && data.TimeStamp.ToString( "s", CultureInfo.InvariantCulture ) == newData.TimeStamp.ToString( "s", CultureInfo.InvariantCulture ) )
 									{
 										data.Id = newData.Id;
 										break;
@@ -1454,9 +1449,8 @@ namespace GH1x00Configurator.GUI
 			{
 				ShowCurrentMessageForm();
 			}
-			// Space runs the row command only while the command column cell is current. If there
-			// is no current cell, CurrentCell is null here.
-			if( e.KeyCode == Keys.Space && dataGridView.CurrentCell.ColumnIndex == commandColumn.Index )
+			// Space runs the row command only while the command column cell is current.
+			if( e.KeyCode == Keys.Space && dataGridView.CurrentCell != null && dataGridView.CurrentCell.ColumnIndex == commandColumn.Index )
 			{
 				executeRowCommand( dataGridView.CurrentCell.RowIndex );
 			}
