@@ -11,6 +11,7 @@ using GH1x00Configurator.Common.GUI.Conn;
 using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Common.DeviceUtils;
 using GH1x00Configurator.Mapping;
+using Point = System.Drawing.Point;
 using GH1x00Configurator.Properties;
 using System.Drawing;
 using System.Drawing.Design;
