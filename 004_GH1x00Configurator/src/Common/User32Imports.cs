@@ -53,12 +53,14 @@ namespace GH1x00Configurator.Common
         private static extern void User32StubSetHandlers(SendMessageHandler sendMessage, ShowWindowHandler showWindow);
 
         /// <summary>
-        /// Delivers a message to one of the program's forms as the window procedure would.
+        /// Delivers a message to one of the program's forms, whose window procedure handles it.
         /// </summary>
         private static IntPtr DispatchMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
         {
             DeviceAwareForm form = Control.FromHandle(hWnd) as DeviceAwareForm;
-            return form != null ? form.DispatchMessage(msg, wParam, lParam) : IntPtr.Zero;
+            if (form != null)
+                form.DispatchMessage(msg, wParam, lParam);
+            return IntPtr.Zero;
         }
 
         /// <summary>

@@ -99,8 +99,9 @@ namespace GH1x00Configurator.GUI
         private void InitializeTimeOptions()
         {
             // saveTimeConfig writes back through DataBindings[0], so this must stay the first
-            // binding on the combo box.
-            timeZoneComboBox.DataBindings.Add("SelectedValue", CommonConfig.Instance, "TimeOffset");
+            // binding on the combo box. Only that write (on OK) changes the setting; leaving the
+            // box does not, so Cancel keeps the old time zone.
+            timeZoneComboBox.DataBindings.Add("SelectedValue", CommonConfig.Instance, "TimeOffset", false, DataSourceUpdateMode.Never);
         }
 
         private void InitializeLangugeOptions()
@@ -307,6 +308,9 @@ namespace GH1x00Configurator.GUI
                     // process.
                     AppConfig.Default.Save();
                     Application.Restart();
+                    // Under Mono, the Exit inside Restart ends only this dialog's message loop, so
+                    // the old process is ended here once its forms have closed.
+                    if (Application.OpenForms.Count == 0) Environment.Exit(0);
                 }
             }
 

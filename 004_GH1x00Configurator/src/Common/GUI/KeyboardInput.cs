@@ -8,14 +8,18 @@ namespace GH1x00Configurator.Common.GUI
     public static class KeyboardInput
     {
         /// <summary>
-        /// The control of the active form that has the keyboard focus, or null.
+        /// The control of the program's forms that has the keyboard focus, or null.
         /// </summary>
         public static Control GetFocusedControl()
         {
-            Form form = Form.ActiveForm;
-            if (form == null)
-                return null;
-            return form.Focused ? form : FindFocused(form);
+            // The open forms are searched rather than Form.ActiveForm, which stays null under Mono
+            // when no window manager runs.
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form.ContainsFocus)
+                    return form.Focused ? form : FindFocused(form);
+            }
+            return null;
         }
 
         private static Control FindFocused(Control parent)

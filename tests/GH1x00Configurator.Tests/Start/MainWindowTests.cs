@@ -1,0 +1,88 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using GH1x00Configurator.Common;
+using GH1x00Configurator.Common.Config;
+using GH1x00Configurator.Configuration;
+using GH1x00Configurator.GUI;
+using GH1x00Configurator.Properties;
+using GH1x00Configurator.Tests.Shared;
+using Xunit;
+
+namespace GH1x00Configurator.Tests.Start
+{
+    /// <summary>
+    /// The main window as Program.Main starts it: its pages, its edit commands, what closing saves
+    /// and minimising to the tray.
+    /// </summary>
+    public class MainWindowTests
+    {
+        private static T Field<T>(string name)
+        {
+            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MainWindow.Form);
+        }
+
+        private static Control Shown
+        {
+            get { return Field<SplitContainer>("umainSplitContainer").Panel2.Controls[0]; }
+        }
+
+        [Fact]
+        public void EachPageShowsItsViewAndEditCommandsReachTheFocusedBox()
+        {
+            CommonConfig.Instance.ShowAdvancedConfigurationWarning = false;
+            Field<ToolStripButton>("smsToolStripButton").PerformClick();
+            Assert.IsType<SmsCommands>(Shown);
+            Field<ToolStripButton>("configurationStripButton").PerformClick();
+            Assert.IsType<ConfigurationUserControl>(Shown);
+
+            TextBox box = new TextBox();
+            Shown.Controls.Add(box);
+            box.Text = "tracker";
+            box.SelectAll();
+            Assert.True(MainWindow.WaitFor(() => box.Focus() && box.Focused));
+            Field<ToolStripMenuItem>("cutToolStripMenuItem").PerformClick();
+            Assert.Equal("", box.Text);
+            Field<ToolStripMenuItem>("pasteToolStripMenuItem").PerformClick();
+            Assert.Equal("tracker", box.Text);
+            Shown.Controls.Remove(box);
+
+            Field<ToolStripButton>("mapsToolStripButton").PerformClick();
+            Assert.Same(Field<SplitContainer>("mapAndTrackLogContainer"), Shown);
+        }
+
+        [Fact]
+        public void ClosingSavesTheLayoutTheNextStartReads()
+        {
+            MainWindow.Form.Size = new System.Drawing.Size(900, 700);
+            Field<SplitContainer>("umainSplitContainer").SplitterDistance = 333;
+            typeof(MainForm).GetMethod("MainForm_FormClosing", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(MainWindow.Form, new object[] { MainWindow.Form, new FormClosingEventArgs(CloseReason.UserClosing, false) });
+
+            Settings saved = new Settings();
+            Assert.Equal(333, saved.MainSplitterDistance);
+            Assert.Equal(900, saved.MainFormWidth);
+        }
+
+        [Fact]
+        public void MinimisedToTheTrayAndRestored()
+        {
+            MainForm form = MainWindow.Form;
+            AppConfig.Default.MinimizeToTrayAfterStart = true;
+            try
+            {
+                // What the window sends itself at start when MinimizeToTrayAfterStart is set.
+                User32Imports.SendMessage(form.Handle, 0x0112, new IntPtr(0xF020), IntPtr.Zero);
+                Assert.True(MainWindow.WaitFor(() => form.IsMinimizedToTray));
+                Assert.False(form.Visible);
+                form.RestoreFromTray();
+                Assert.True(form.Visible);
+                Assert.False(form.IsMinimizedToTray);
+            }
+            finally
+            {
+                AppConfig.Default.MinimizeToTrayAfterStart = false;
+            }
+        }
+    }
+}
