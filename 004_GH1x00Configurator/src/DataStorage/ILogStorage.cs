@@ -24,6 +24,10 @@ namespace GH1x00Configurator.DataStorage
         /// </summary>
         int SaveLog(string name, int profileId, DataTable data, DateTime created);
 
+        /// <summary>
+        /// True when the log's name was changed; false when there is no such log or it already
+        /// has that name.
+        /// </summary>
         bool RenameLog(int logId, string name);
 
         /// <summary>

@@ -218,8 +218,11 @@ namespace GH1x00Configurator.DataStorage
             lock (_sync)
             {
                 EnsureLoaded();
+                // False when nothing changes: under Mono the log list's AcceptChanges after a
+                // rename raises its ColumnChanged again with the same name, and only a false
+                // result ends that round (LogBindingSource renames again on every true).
                 DataRow row = _dataSet.Tables[LOG_TABLE].Rows.Find(logId);
-                if (row == null)
+                if (row == null || name == Convert.ToString(row["Name"]))
                     return false;
                 row["Name"] = name;
                 Save();

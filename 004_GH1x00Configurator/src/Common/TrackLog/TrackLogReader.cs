@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using System.Threading;
+using System.Xml;
 using GH1x00Configurator.Common.TrackLog.Data;
 
 namespace GH1x00Configurator.Common.TrackLog
@@ -75,35 +75,30 @@ namespace GH1x00Configurator.Common.TrackLog
         {
             header = null;
             using (FileStream stream = File.OpenRead(fileName))
-            using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
+            using (XmlReader xml = XmlReader.Create(stream))
             {
-                if (reader.ReadLine() != TrackLogWriter.FILE_SIGNATURE)
+                if (!xml.ReadToFollowing(TrackLogWriter.ROOT))
                     throw new FormatException("Not a track-log file: " + fileName);
-                string imei = HeaderValue(reader, "Imei");
-                DateTime created = ParseDate(HeaderValue(reader, "Created"));
-                DateTime from = ParseDate(HeaderValue(reader, "From"));
-                DateTime to = ParseDate(HeaderValue(reader, "To"));
-                int locations = int.Parse(HeaderValue(reader, "Locations"), CultureInfo.InvariantCulture);
-                string[] columns = (reader.ReadLine() ?? string.Empty).Split('\t');
+                string imei = xml.GetAttribute("Imei");
+                DateTime created = ParseDate(xml.GetAttribute("Created"));
+                DateTime from = ParseDate(xml.GetAttribute("From"));
+                DateTime to = ParseDate(xml.GetAttribute("To"));
+                int locations = int.Parse(xml.GetAttribute("Locations"), CultureInfo.InvariantCulture);
 
                 DataTable table = TrackLogConverter.CreateTrackLogTable();
                 int lastPercent = -1;
-                string line;
-                while ((line = reader.ReadLine()) != null)
+                while (xml.ReadToFollowing(TrackLogWriter.POINT))
                 {
-                    if (line.Length == 0)
-                        continue;
-                    string[] values = line.Split('\t');
                     DataRow row = table.NewRow();
-                    for (int i = 0; i < columns.Length && i < values.Length; i++)
+                    foreach (DataColumn column in table.Columns)
                     {
-                        if (!table.Columns.Contains(columns[i]))
+                        string value = xml.GetAttribute(column.ColumnName);
+                        if (value == null)
                             continue;
-                        DataColumn column = table.Columns[columns[i]];
                         if (column.DataType == typeof(DateTime))
-                            row[column] = ParseDate(values[i]);
+                            row[column] = ParseDate(value);
                         else
-                            row[column] = Convert.ChangeType(values[i], column.DataType, CultureInfo.InvariantCulture);
+                            row[column] = Convert.ChangeType(value, column.DataType, CultureInfo.InvariantCulture);
                     }
                     table.Rows.Add(row);
 
@@ -120,14 +115,6 @@ namespace GH1x00Configurator.Common.TrackLog
                 header.Source = TrackLogSource.LogFile;
                 return table;
             }
-        }
-
-        private static string HeaderValue(StreamReader reader, string key)
-        {
-            string line = reader.ReadLine();
-            if (line == null || !line.StartsWith(key + "\t", StringComparison.Ordinal))
-                throw new FormatException("Track-log file header line " + key + " is missing.");
-            return line.Substring(key.Length + 1);
         }
 
         private static DateTime ParseDate(string value)

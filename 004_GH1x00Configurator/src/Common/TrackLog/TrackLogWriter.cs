@@ -6,21 +6,23 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Xml;
 using GH1x00Configurator.Common.TrackLog.Data;
 
 namespace GH1x00Configurator.Common.TrackLog
 {
     /// <summary>
     /// Writes a track log to the program's own track-log file, which TrackLogReader reads back.
-    /// The file is UTF-8 text: the signature line, five "Key&lt;TAB&gt;value" header lines (Imei,
-    /// Created, From, To, Locations), a line naming the point columns, and one tab-separated line
-    /// per point. Dates are written as yyyy-MM-dd HH:mm:ss.fff, numbers in the invariant culture,
-    /// a missing double as NaN. The CSV and KML writers derive from this class and write their own
-    /// format.
+    /// The file is UTF-8 XML: a root element TrackLog with the header as attributes (Imei,
+    /// Created, From, To, Locations) and one Point element per point whose attributes are the
+    /// point columns (Date, Lat, Long, ... ExtraData). Dates are written as
+    /// yyyy-MM-dd HH:mm:ss.fff, numbers in the invariant culture, a missing double as NaN. The
+    /// CSV and KML writers derive from this class and write their own format.
     /// </summary>
     public class TrackLogWriter
     {
-        internal const string FILE_SIGNATURE = "GH1x00 track log 1";
+        internal const string ROOT = "TrackLog";
+        internal const string POINT = "Point";
         internal const string DATE_FORMAT = "yyyy-MM-dd HH:mm:ss.fff";
         internal static readonly string[] COLUMNS = { "Date", "Lat", "Long", "Alt", "Speed", "Satellites", "Angle", "CellId", "SignalQuality", "OperatorCode", "HDOP", "VDOP", "PDOP", "Battery", "USB", "Live", "ExtraData" };
 
@@ -118,23 +120,32 @@ namespace GH1x00Configurator.Common.TrackLog
         /// </summary>
         protected virtual void Write(TextWriter writer, TrackLogHeader header, IList<LogEntry> entries, List<string> columns, Predicate<int> next)
         {
-            writer.WriteLine(FILE_SIGNATURE);
-            writer.WriteLine("Imei\t" + header.Imei);
-            writer.WriteLine("Created\t" + FormatDate(header.Created));
-            writer.WriteLine("From\t" + FormatDate(header.DateFrom));
-            writer.WriteLine("To\t" + FormatDate(header.DateTo));
-            writer.WriteLine("Locations\t" + entries.Count.ToString(CultureInfo.InvariantCulture));
-            writer.WriteLine(string.Join("\t", COLUMNS));
-            for (int i = 0; i < entries.Count; i++)
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            using (XmlWriter xml = XmlWriter.Create(writer, settings))
             {
-                if (!next(i))
-                    return;
-                LogEntry e = entries[i];
-                writer.WriteLine(string.Join("\t", new string[] {
-                    FormatDate(e.Date), FormatDouble(e.Latitude), FormatDouble(e.Longitude), FormatInt(e.Altitude),
-                    FormatInt(e.Speed), FormatInt(e.Satellites), FormatInt(e.Angle), e.CellId, FormatInt(e.SignalQuality),
-                    e.OperatorCode, FormatDouble(e.HDOP), FormatDouble(e.VDOP), FormatDouble(e.PDOP), FormatInt(e.Battery),
-                    e.USB.ToString(CultureInfo.InvariantCulture), FormatInt(e.Live), e.ExtraData }));
+                xml.WriteStartElement(ROOT);
+                xml.WriteAttributeString("Imei", header.Imei ?? string.Empty);
+                xml.WriteAttributeString("Created", FormatDate(header.Created));
+                xml.WriteAttributeString("From", FormatDate(header.DateFrom));
+                xml.WriteAttributeString("To", FormatDate(header.DateTo));
+                xml.WriteAttributeString("Locations", FormatInt(entries.Count));
+                for (int i = 0; i < entries.Count; i++)
+                {
+                    if (!next(i))
+                        return;
+                    LogEntry e = entries[i];
+                    string[] values = {
+                        FormatDate(e.Date), FormatDouble(e.Latitude), FormatDouble(e.Longitude), FormatInt(e.Altitude),
+                        FormatInt(e.Speed), FormatInt(e.Satellites), FormatInt(e.Angle), e.CellId, FormatInt(e.SignalQuality),
+                        e.OperatorCode, FormatDouble(e.HDOP), FormatDouble(e.VDOP), FormatDouble(e.PDOP), FormatInt(e.Battery),
+                        e.USB.ToString(CultureInfo.InvariantCulture), FormatInt(e.Live), e.ExtraData };
+                    xml.WriteStartElement(POINT);
+                    for (int c = 0; c < COLUMNS.Length; c++)
+                        xml.WriteAttributeString(COLUMNS[c], values[c] ?? string.Empty);
+                    xml.WriteEndElement();
+                }
+                xml.WriteEndElement();
             }
         }
 
