@@ -77,8 +77,8 @@ namespace GH1x00Configurator.Common.DB
                     if (defaultConfiguration == null)
                     {
                         XmlDocument document = new XmlDocument();
-                        document.Load(Path.Combine(Path.Combine(Path.GetDirectoryName(
-                            typeof(ConfigManager).Assembly.Location), "data"), "DefaultConfiguration.xml"));
+                        document.Load(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"),
+                            "DefaultConfiguration.xml"));
                         defaultConfiguration = ConfigMessages.FromXml(document.DocumentElement);
                     }
                     return defaultConfiguration.Clone();
