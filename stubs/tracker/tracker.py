@@ -38,6 +38,7 @@ def parse_args(argv):
     p.add_argument("--points", default="40,120,3", help="points in the event, periodical and alarm logs")
     p.add_argument("--config", default=DEFAULT_CONFIG, help="configuration file the four configurations start from")
     p.add_argument("--delay", type=float, default=0.0, help="seconds to wait before each reply")
+    p.add_argument("--answers", type=int, default=-1, help="stop answering after this many replies (-1: never)")
     return p.parse_args(argv)
 
 
@@ -183,10 +184,12 @@ class Tracker:
 def main():
     # run.sh hands its arguments over in TRACKER_ARGS (socat's EXEC cannot carry commas).
     tracker = Tracker(parse_args(sys.argv[1:] or shlex.split(os.environ.get("TRACKER_ARGS", ""))))
+    answers = tracker.a.answers
     for raw in sys.stdin:
         line = raw.strip()
-        if not line:
+        if not line or answers == 0:
             continue
+        answers -= 1
         try:
             reply = tracker.answer(line)
         except (IndexError, ValueError, KeyError):
