@@ -211,7 +211,7 @@ namespace GH1x00Configurator.Tests.Gps
         }
 
         [Fact]
-        public void SerialPortSettingsAreSharedWithTheOptionsPage()
+        public void PortSettingsAreSharedWithOptionsAndABlankPortIsTheDefault()
         {
             SerialPortConfig options = SerialPortConfig.GetSerialPortConfig(GpsSerialPortConfig.Key);
             string saved = options.PortName;
@@ -221,6 +221,11 @@ namespace GH1x00Configurator.Tests.Gps
                 options.Save();
                 Assert.Equal("/dev/ttyUSB5", new GpsSerialPortConfig().PortName);
                 Assert.NotEqual("/dev/ttyUSB5", new GsmSerialPortConfig().PortName);
+
+                // Mono stores a never-read setting as blank text on the first save.
+                options.PortName = "\n    ";
+                options.Save();
+                Assert.Equal("/dev/ttyUSB7", new GpsSerialPortConfig().PortName);
             }
             finally
             {

@@ -28,11 +28,19 @@ namespace GH1x00Configurator.Common.Config
             return null;
         }
 
+        /// <summary>
+        /// The port; a blank stored value gives the default port. (Mono's settings provider
+        /// stores a setting that was never read, as on the first save, as blank text.)
+        /// </summary>
         [UserScopedSetting]
         [DefaultSettingValue("")]
         public string PortName
         {
-            get { return (string)this["PortName"]; }
+            get
+            {
+                string portName = (string)this["PortName"];
+                return string.IsNullOrWhiteSpace(portName) ? (string)Properties["PortName"].DefaultValue : portName;
+            }
             set { this["PortName"] = value; }
         }
 
