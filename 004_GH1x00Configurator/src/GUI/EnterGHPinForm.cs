@@ -44,7 +44,7 @@ namespace GH1x00Configurator.GUI
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
         }
 
         /// <summary>

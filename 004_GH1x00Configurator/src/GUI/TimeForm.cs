@@ -50,7 +50,7 @@ namespace GH1x00Configurator.GUI
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             newTimePicker.Value = DateTime.UtcNow;
             Status = OpCompletionStatus.COMPLETED_SUCCESS;
         }
