@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using GH1x00Configurator.Common;
 using GH1x00Configurator.Common.Config;
@@ -15,8 +16,18 @@ namespace GH1x00Configurator.Tests.Start
     /// The main window as Program.Main starts it: its pages, its edit commands, what closing saves
     /// and minimising to the tray.
     /// </summary>
-    public class MainWindowTests
+    [Collection("MainWindow")]
+    public class MainWindowTests : IDisposable
     {
+        // Building controls installs a Windows Forms context on the test thread; later tests of
+        // background work must not post to it.
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
+
+        public void Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(context);
+        }
+
         private static T Field<T>(string name)
         {
             return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MainWindow.Form);

@@ -1,6 +1,8 @@
+using System;
 using System.Drawing;
 using System.IO.Ports;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Com.Windows.Forms;
 using GH1x00Configurator.Common.Config;
@@ -15,8 +17,18 @@ namespace GH1x00Configurator.Tests.Start
     /// Tools ▸ Options as the main window opens it: OK stores what was changed where the program
     /// reads it, Cancel stores nothing.
     /// </summary>
-    public class OptionsTests
+    [Collection("MainWindow")]
+    public class OptionsTests : IDisposable
     {
+        // Building controls installs a Windows Forms context on the test thread; later tests of
+        // background work must not post to it.
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
+
+        public void Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(context);
+        }
+
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
