@@ -211,7 +211,7 @@ namespace GH1x00Configurator.Tests.Gps
         }
 
         [Fact]
-        public void PortSettingsAreSharedWithOptionsAndABlankPortIsTheDefault()
+        public void PortSettingsAreSharedWithOptionsAndSurviveTheVersionStamp()
         {
             SerialPortConfig options = SerialPortConfig.GetSerialPortConfig(GpsSerialPortConfig.Key);
             string saved = options.PortName;
@@ -222,10 +222,15 @@ namespace GH1x00Configurator.Tests.Gps
                 Assert.Equal("/dev/ttyUSB5", new GpsSerialPortConfig().PortName);
                 Assert.NotEqual("/dev/ttyUSB5", new GsmSerialPortConfig().PortName);
 
-                // Mono stores a never-read setting as blank text on the first save.
-                options.PortName = "\n    ";
-                options.Save();
-                Assert.Equal("/dev/ttyUSB7", new GpsSerialPortConfig().PortName);
+                // MainForm's first-run block upgrades, stamps the version and saves; the settings
+                // it never read must keep their values.
+                GpsSerialPortConfig stamped = new GpsSerialPortConfig();
+                stamped.Upgrade();
+                stamped.Version = "0.0";
+                stamped.Save();
+                GpsSerialPortConfig next = new GpsSerialPortConfig();
+                Assert.Equal("/dev/ttyUSB5", next.PortName);
+                Assert.Equal(115200, next.BaudRate);
             }
             finally
             {

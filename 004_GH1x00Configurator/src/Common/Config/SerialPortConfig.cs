@@ -4,9 +4,10 @@ using System.IO.Ports;
 namespace GH1x00Configurator.Common.Config
 {
     /// <summary>
-    /// Settings of one serial port, kept per user. Each subclass keeps its own values: the
-    /// settings provider files them under the class.
+    /// Settings of one serial port, kept with the program's other settings. Each subclass keeps
+    /// its own values: the settings provider files them under the class.
     /// </summary>
+    [SettingsProvider(typeof(GH1x00Configurator.CustomSettingsProvider))]
     public class SerialPortConfig : ApplicationSettingsBase
     {
         protected SerialPortConfig(string settingsKey, string defaultPortName)
@@ -28,19 +29,11 @@ namespace GH1x00Configurator.Common.Config
             return null;
         }
 
-        /// <summary>
-        /// The port; a blank stored value gives the default port. (Mono's settings provider
-        /// stores a setting that was never read, as on the first save, as blank text.)
-        /// </summary>
         [UserScopedSetting]
         [DefaultSettingValue("")]
         public string PortName
         {
-            get
-            {
-                string portName = (string)this["PortName"];
-                return string.IsNullOrWhiteSpace(portName) ? (string)Properties["PortName"].DefaultValue : portName;
-            }
+            get { return (string)this["PortName"]; }
             set { this["PortName"] = value; }
         }
 
