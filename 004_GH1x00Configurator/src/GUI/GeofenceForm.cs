@@ -348,6 +348,13 @@ namespace GH1x00Configurator.GUI
         {
             GeoMessageView geoMessageView = sender as GeoMessageView;
 
+            // Mono's data binding does not follow PropertyChanged of the bound item, so the items
+            // panel reads the shown zone's values again. The name is left out: only its box sets it.
+            if(e.PropertyName != "ZoneName" && geoMessageView == this._zoneBindingSource.Current)
+            {
+                ReadBindings(this._geoItemsPanel);
+            }
+
             switch(e.PropertyName)
             {
                 case "Enabled":
@@ -356,6 +363,25 @@ namespace GH1x00Configurator.GUI
                 case "ZoneName":
                     this.GeoZoneNameChanged(geoMessageView);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Reads the bound values again into the control and its children, except bindings that
+        /// are set not to update their control.
+        /// </summary>
+        private static void ReadBindings(Control control)
+        {
+            foreach(Binding binding in control.DataBindings)
+            {
+                if(binding.ControlUpdateMode != ControlUpdateMode.Never)
+                {
+                    binding.ReadValue();
+                }
+            }
+            foreach(Control child in control.Controls)
+            {
+                ReadBindings(child);
             }
         }
 
