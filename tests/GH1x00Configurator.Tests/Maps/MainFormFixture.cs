@@ -1,16 +1,11 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using GH1x00Configurator.Common.Config;
-using GH1x00Configurator.Common.DB;
-using GH1x00Configurator.Common.GUI.Conn;
-using GH1x00Configurator.GPS;
-using GH1x00Configurator.GSM;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Mapping;
+using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
 namespace GH1x00Configurator.Tests.Maps
@@ -26,11 +21,8 @@ namespace GH1x00Configurator.Tests.Maps
 
         public MainFormFixture()
         {
-            // The test host runs a shadow copy of the program; ConfigManager reads data/ beside it.
-            string data = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "data");
-            Directory.CreateDirectory(data);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "DefaultConfiguration.xml"),
-                Path.Combine(data, "DefaultConfiguration.xml"), true);
+            // Windows of earlier tests may still be hooked to the program's singletons.
+            WindowHooks.Unhook(control => control.IsDisposed);
             UseUiContext();
             Form = new MainForm();
             Form.Show();
@@ -184,40 +176,7 @@ namespace GH1x00Configurator.Tests.Maps
         public void Dispose()
         {
             Form.Dispose();
-            Unhook(SMS.Default, GpsSerialPort.Instance, ConfigManager.Instance, AppConfig.Default, CommonConfig.Instance,
-                MapManager.Default, typeof(ConnHandler.TrackerConnHandler), typeof(ConnHandler.ModemConnHandler));
-            foreach (IMap map in MapManager.Default.Maps.Values)
-            {
-                Unhook(map);
-            }
-        }
-
-        /// <summary>
-        /// Takes the windows' handlers off the program's long-lived objects (or static classes),
-        /// so that later tests do not reach the disposed windows, or their questions, through them.
-        /// </summary>
-        private static void Unhook(params object[] sources)
-        {
-            foreach (object source in sources)
-            {
-                object target = source is Type ? null : source;
-                BindingFlags kind = (target == null ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                for (Type type = target == null ? (Type)source : source.GetType(); type != null; type = type.BaseType)
-                {
-                    foreach (FieldInfo field in type.GetFields(kind))
-                    {
-                        Delegate handlers = field.GetValue(target) as Delegate;
-                        if (handlers == null)
-                            continue;
-                        foreach (Delegate handler in handlers.GetInvocationList())
-                        {
-                            if (handler.Target is Control)
-                                handlers = Delegate.Remove(handlers, handler);
-                        }
-                        field.SetValue(target, handlers);
-                    }
-                }
-            }
+            WindowHooks.Unhook(control => true);
         }
     }
 }

@@ -54,7 +54,11 @@ namespace GH1x00Configurator.Tests.Maps
                 row["Long"] = 25.27 + i * 0.01;
                 points.Rows.Add(row);
             }
-            log = StorageAccess.GetLogStorage().SaveLog("track", profile.Id, points, DateTime.UtcNow);
+            // Profile ids are reused, and logs of an earlier profile with this id may be stored.
+            ILogStorage logs = StorageAccess.GetLogStorage();
+            foreach (DataRow stored in logs.ReadLogList().Select("ProfileId = " + profile.Id))
+                logs.DeleteLog(Convert.ToInt32(stored["LogId"]));
+            log = logs.SaveLog("track", profile.Id, points, DateTime.UtcNow);
             ConfigManager.Instance.SetProfileByName(profile.Name);
             main.Form.RenewTrackList();
         }

@@ -118,6 +118,19 @@ namespace GH1x00Configurator.Mapping.GUI
         }
 
         /// <summary>
+        /// The hosted map control belongs to its map (MapManager's maps live as long as the
+        /// program), so it is given back rather than disposed with the panel.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                mapHostPanel.Controls.Clear();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Puts up the Done panel with the active map's circle-selection instructions.
         /// </summary>
         public DonePanel SetDonePanel()
