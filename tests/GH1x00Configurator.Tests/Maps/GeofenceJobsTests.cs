@@ -12,6 +12,7 @@ using GH1x00Configurator.Mapping;
 using GH1x00Configurator.Mapping.GUI;
 using GH1x00Configurator.Tests.Gps;
 using GH1x00Configurator.Tests.Gsm;
+using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
 namespace GH1x00Configurator.Tests.Maps
@@ -75,7 +76,7 @@ namespace GH1x00Configurator.Tests.Maps
         {
             Parameters.Params[0].Value = "1";
             form.Show();
-            MainFormFixture.Pump();
+            MainWindow.WaitFor(() => false, 50);
         }
 
         [Fact]
@@ -180,7 +181,7 @@ namespace GH1x00Configurator.Tests.Maps
                         PanelButton("saveSettingsButton").PerformClick();
                     }
 
-                    Assert.True(MainFormFixture.WaitFor(() => modem.Sent().Length == 1));
+                    Assert.True(MainWindow.WaitFor(() => modem.Sent().Length == 1));
                     Assert.Contains("+37060000002\tGEO1:1,,54.68,25.28,100,10", modem.Sent());
                     Assert.Empty(ConfigManager.Instance.ActiveConfiguration.ChangedMessages);
                 }

@@ -11,11 +11,11 @@ using Xunit;
 namespace GH1x00Configurator.Tests.Maps
 {
     /// <summary>
-    /// One main window for the map and geofence tests (as the program starts it: the MapPoint
-    /// plug-in from Mapping/ on its stand-in), with helpers that reach the parts the tests look at.
+    /// The map and geofence tests' hold on the run's main window (Shared.MainWindow, with the
+    /// MapPoint plug-in from Mapping/ on its stand-in), with helpers that reach the parts they check.
     /// </summary>
     [CollectionDefinition("MainForm")]
-    public sealed class MainFormFixture : ICollectionFixture<MainFormFixture>, IDisposable
+    public sealed class MainFormFixture : ICollectionFixture<MainFormFixture>
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -24,12 +24,13 @@ namespace GH1x00Configurator.Tests.Maps
             // Windows of earlier tests may still be hooked to the program's singletons.
             WindowHooks.Unhook(control => control.IsDisposed);
             UseUiContext();
-            Form = new MainForm();
-            Form.Show();
-            Pump(300);
+            MainWindow.WaitFor(() => MainWindow.Form.Visible);
         }
 
-        public MainForm Form { get; private set; }
+        public MainForm Form
+        {
+            get { return MainWindow.Form; }
+        }
 
         public IMap Map
         {
@@ -76,28 +77,6 @@ namespace GH1x00Configurator.Tests.Maps
         public static void UseUiContext()
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-        }
-
-        public static void Pump(int milliseconds = 50)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            do
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            } while (DateTime.Now < end);
-        }
-
-        public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                    return false;
-                Pump(20);
-            }
-            return true;
         }
 
         /// <summary>
@@ -171,12 +150,6 @@ namespace GH1x00Configurator.Tests.Maps
             };
             timer.Start();
             return timer;
-        }
-
-        public void Dispose()
-        {
-            Form.Dispose();
-            WindowHooks.Unhook(control => true);
         }
     }
 }

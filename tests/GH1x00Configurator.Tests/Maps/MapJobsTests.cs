@@ -8,6 +8,7 @@ using GH1x00Configurator.DataStorage;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Mapping;
 using GH1x00Configurator.Mapping.GUI;
+using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
 namespace GH1x00Configurator.Tests.Maps
@@ -82,7 +83,7 @@ namespace GH1x00Configurator.Tests.Maps
             StoreTrack();
             ((Button)MainFormFixture.Get(MapPanel.Default.MapControlPanel, "showButton")).PerformClick();
 
-            Assert.True(MainFormFixture.WaitFor(() => main.Pushpins == 3 && MapPanel.Default.MapControlPanel.ShowButtonEnabled));
+            Assert.True(MainWindow.WaitFor(() => main.Pushpins == 3 && MapPanel.Default.MapControlPanel.ShowButtonEnabled));
             Assert.Equal(1, main.Shapes);
         }
 
@@ -98,7 +99,7 @@ namespace GH1x00Configurator.Tests.Maps
             grid.Rows[0].Selected = true;
             Assert.True(show.Enabled);
             show.PerformClick();
-            Assert.True(MainFormFixture.WaitFor(() => main.Pushpins == 3 && show.Enabled));
+            Assert.True(MainWindow.WaitFor(() => main.Pushpins == 3 && show.Enabled));
         }
 
         [Fact]
