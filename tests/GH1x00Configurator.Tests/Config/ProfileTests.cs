@@ -170,5 +170,14 @@ namespace GH1x00Configurator.Tests.Config
             Assert.Null(Profiles.Instance.FindByName(null));
             Assert.True(profile.Equals(profile.Clone()));
         }
+
+        [Fact]
+        public void ARemovedProfilesIdIsNotGivenAgain()
+        {
+            Profile removed = manager.CreateProfile(prefix + "old", "", "1.0", "", "");
+            manager.RemoveProfile(removed);
+            // Its stored track logs still carry the id.
+            Assert.NotEqual(removed.Id, manager.CreateProfile(prefix + "new", "", "1.0", "", "").Id);
+        }
     }
 }

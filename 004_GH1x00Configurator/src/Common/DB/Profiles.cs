@@ -81,15 +81,20 @@ namespace GH1x00Configurator.Common.DB
         }
 
         /// <summary>
-        /// The id a new profile gets: one more than the highest, starting at 1.
+        /// The highest id ever given, kept in the file, so that a removed profile's id (which its
+        /// stored track logs carry) is never given again.
+        /// </summary>
+        private int lastId;
+
+        /// <summary>
+        /// The id a new profile gets: one more than the highest ever given, starting at 1.
         /// </summary>
         internal int NextId
         {
             get
             {
-                int id = 0;
-                profiles.ForEach(profile => id = Math.Max(id, profile.Id));
-                return id + 1;
+                profiles.ForEach(profile => lastId = Math.Max(lastId, profile.Id));
+                return ++lastId;
             }
         }
 
@@ -120,6 +125,7 @@ namespace GH1x00Configurator.Common.DB
         {
             XmlDocument document = new XmlDocument();
             XmlElement root = document.CreateElement("Profiles");
+            root.SetAttribute("LastId", lastId.ToString(CultureInfo.InvariantCulture));
             document.AppendChild(root);
             foreach (Profile profile in profiles)
             {
@@ -145,6 +151,7 @@ namespace GH1x00Configurator.Common.DB
             }
             XmlDocument document = new XmlDocument();
             document.Load(FileName);
+            int.TryParse(document.DocumentElement.GetAttribute("LastId"), NumberStyles.Integer, CultureInfo.InvariantCulture, out lastId);
             foreach (XmlElement element in document.DocumentElement.SelectNodes("Profile"))
             {
                 Profile profile = new Profile(int.Parse(element.GetAttribute("Id"), CultureInfo.InvariantCulture),
