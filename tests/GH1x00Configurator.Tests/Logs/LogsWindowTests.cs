@@ -15,20 +15,20 @@ using GH1x00Configurator.GPS;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Tests.Gps;
 using GH1x00Configurator.Tests.Gsm;
+using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
 namespace GH1x00Configurator.Tests.Logs
 {
     /// <summary>
-    /// The main window with its track-log pane shown, on a profile of its own.
+    /// The run's main window (Shared.MainWindow) with its track-log pane shown, on a profile of its own.
     /// </summary>
     public sealed class LogsWindow : IDisposable
     {
         public LogsWindow()
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            Main = new MainForm();
-            Main.Show();
+            Main = MainWindow.Form;
             Profile = ConfigManager.Instance.CreateProfile("logs-" + Guid.NewGuid().ToString("N"), "", "1.0", "", "");
             ConfigManager.Instance.SetProfileByName(Profile.Name);
             ListView profiles = (ListView)LogsWindowTests.Member(Main, "profilesListView");
@@ -44,13 +44,13 @@ namespace GH1x00Configurator.Tests.Logs
         public void Dispose()
         {
             ConfigManager.Instance.RemoveProfile(Profile);
-            Main.Dispose();
         }
     }
 
     /// <summary>
     /// The jobs of the track-log pane, through its own menu items and buttons (file dialogs left out).
     /// </summary>
+    [Collection("MainWindow")]
     public sealed class LogsWindowTests : IClassFixture<LogsWindow>
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

@@ -21,8 +21,8 @@ namespace GH1x00Configurator.Tests.Maps
     /// The geofence window as the main window's Geofencing button opens it: zones of alternative
     /// configuration 1 of a current profile.
     /// </summary>
-    [Collection("MainForm")]
-    public sealed class GeofenceJobsTests : IDisposable
+    [Collection("MainWindow")]
+    public sealed class GeofenceJobsTests : IDisposable, IClassFixture<MainFormFixture>
     {
         private readonly MainFormFixture main;
         private readonly Profile profile;

@@ -14,8 +14,7 @@ namespace GH1x00Configurator.Tests.Maps
     /// The map and geofence tests' hold on the run's main window (Shared.MainWindow, with the
     /// MapPoint plug-in from Mapping/ on its stand-in), with helpers that reach the parts they check.
     /// </summary>
-    [CollectionDefinition("MainForm")]
-    public sealed class MainFormFixture : ICollectionFixture<MainFormFixture>
+    public sealed class MainFormFixture
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 

@@ -16,8 +16,8 @@ namespace GH1x00Configurator.Tests.Maps
     /// <summary>
     /// The map jobs of the main window, on the MapPoint stand-in.
     /// </summary>
-    [Collection("MainForm")]
-    public sealed class MapJobsTests : IDisposable
+    [Collection("MainWindow")]
+    public sealed class MapJobsTests : IDisposable, IClassFixture<MainFormFixture>
     {
         private readonly MainFormFixture main;
         private Profile profile;
@@ -60,6 +60,9 @@ namespace GH1x00Configurator.Tests.Maps
             foreach (DataRow stored in logs.ReadLogList().Select("ProfileId = " + profile.Id))
                 logs.DeleteLog(Convert.ToInt32(stored["LogId"]));
             log = logs.SaveLog("track", profile.Id, points, DateTime.UtcNow);
+            // The track-log pane, once open, lists only the logs it saved itself.
+            if (LogsForm.Instance != null)
+                ((LogBindingSource)MainFormFixture.Get(LogsForm.Instance, "_internalLogBindingSource")).RefreshList(profile.Id);
             ConfigManager.Instance.SetProfileByName(profile.Name);
             main.Form.RenewTrackList();
         }

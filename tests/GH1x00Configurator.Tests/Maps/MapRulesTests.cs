@@ -6,8 +6,8 @@ namespace GH1x00Configurator.Tests.Maps
     /// <summary>
     /// Circle bookkeeping of MapManager and the MapPoint plug-in's own conversions.
     /// </summary>
-    [Collection("MainForm")]
-    public sealed class MapRulesTests
+    [Collection("MainWindow")]
+    public sealed class MapRulesTests : IClassFixture<MainFormFixture>
     {
         private readonly MainFormFixture main;
 
