@@ -662,7 +662,8 @@ namespace GH1x00Configurator.GUI {
             this.smsToolStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
             this.smsToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.smsRefreshToolStripButton,
-            this.smsDeleteToolStripButton});
+            this.smsDeleteToolStripButton,
+            this.smsShowAllOnMapToolStripButton});
             this.smsToolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.smsToolStrip.Name = "smsToolStrip";
             this.localizedHelpProvider1.SetShowHelp(this.smsToolStrip, ((bool)(resources.GetObject("smsToolStrip.ShowHelp"))));

@@ -71,6 +71,8 @@ namespace GH1x00Configurator.GUI
 			{
 				//--- We'll let update controls result from binding source adding
 				this._bindingSource.Add(smsResponse);
+				// Mono's BindingSource raises no CurrentChanged when the first item arrives.
+				if(this._bindingSource.Count == 1) this._bindingSource.ResetBindings(false);
 				// Returns false for unmapped types so the caller can handle them some other way.
 				return true;
 			}

@@ -89,20 +89,13 @@ namespace GH1x00Configurator.GUI
         }
 
         /// <summary>
-        /// Raised on the UI thread. The arrival is kept on the phone or moved to the computer by
-        /// the same rule as a refresh; while the phone's messages are not listed yet, they are
-        /// all listed with it.
+        /// Raised on the UI thread. The phone's messages are listed again, so the arrival is kept
+        /// on the phone or moved to the computer by the same rule as a refresh; arrivals that an
+        /// earlier refresh already listed or moved are not taken twice.
         /// </summary>
         private void SMS_NewMessageReceived(object sender, MessageEventArgs e)
         {
-            if (!PhoneMessagesShowing)
-            {
-                RefreshMessages();
-            }
-            else if (e.Message != null)
-            {
-                SetPhoneMessages(new List<SmsMessage> { e.Message }, false);
-            }
+            RefreshMessages();
         }
     }
 }

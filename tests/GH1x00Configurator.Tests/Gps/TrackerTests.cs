@@ -217,11 +217,6 @@ namespace GH1x00Configurator.Tests.Gps
             string saved = options.PortName;
             try
             {
-                options.PortName = "/dev/ttyUSB5";
-                options.Save();
-                Assert.Equal("/dev/ttyUSB5", new GpsSerialPortConfig().PortName);
-                Assert.NotEqual("/dev/ttyUSB5", new GsmSerialPortConfig().PortName);
-
                 // MainForm's first-run block upgrades, stamps the version and saves; the settings
                 // it never read must keep their values.
                 GpsSerialPortConfig stamped = new GpsSerialPortConfig();
@@ -229,8 +224,14 @@ namespace GH1x00Configurator.Tests.Gps
                 stamped.Version = "0.0";
                 stamped.Save();
                 GpsSerialPortConfig next = new GpsSerialPortConfig();
-                Assert.Equal("/dev/ttyUSB5", next.PortName);
+                Assert.NotEmpty(next.PortName);
+                Assert.Equal(saved, next.PortName);
                 Assert.Equal(115200, next.BaudRate);
+
+                options.PortName = "/dev/ttyUSB5";
+                options.Save();
+                Assert.Equal("/dev/ttyUSB5", new GpsSerialPortConfig().PortName);
+                Assert.NotEqual("/dev/ttyUSB5", new GsmSerialPortConfig().PortName);
             }
             finally
             {

@@ -42,8 +42,9 @@ namespace GH1x00Configurator.Tests.Shared
                         Directory.CreateDirectory(data);
                         File.Copy(Path.Combine(source, "DefaultConfiguration.xml"), Path.Combine(data, "DefaultConfiguration.xml"), true);
                     }
-                    // Shown on screen, not minimised to the tray.
+                    // Shown on screen, not minimised to the tray, and no modem sought at start.
                     AppConfig.Default.MinimizeToTrayAfterStart = false;
+                    AppConfig.Default.AutoConnectModem = false;
                     form = new MainForm();
                     form.Show();
                     WaitFor(() => false, 300);

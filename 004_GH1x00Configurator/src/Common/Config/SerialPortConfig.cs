@@ -5,9 +5,9 @@ namespace GH1x00Configurator.Common.Config
 {
     /// <summary>
     /// Settings of one serial port, kept with the program's other settings. Each subclass keeps
-    /// its own values: the settings provider files them under the class.
+    /// its own values: the settings provider, named on each subclass (Mono does not take it from
+    /// a base class), files them under the class.
     /// </summary>
-    [SettingsProvider(typeof(GH1x00Configurator.CustomSettingsProvider))]
     public class SerialPortConfig : ApplicationSettingsBase
     {
         protected SerialPortConfig(string settingsKey, string defaultPortName)

@@ -9,8 +9,8 @@ using Jalterex.Windows.Forms;
 namespace GH1x00Configurator.Common.GUI
 {
     /// <summary>
-    /// Sends a text message through the GSM modem: the recipient (the current profile's phone,
-    /// which may be edited), the text and a Send button.
+    /// Sends a text message through the GSM modem: the recipient (the current profile's phone, also
+    /// after the profile is edited, which may be edited here), the text and a Send button.
     /// </summary>
     public class SendSmsPanel : UserControl
     {
@@ -24,6 +24,7 @@ namespace GH1x00Configurator.Common.GUI
             InitializeComponent();
             showCurrentProfilePhone();
             ConfigManager.Instance.CurrentProfileChanged += ConfigManager_CurrentProfileChanged;
+            ConfigManager.Instance.ProfileChanged += ConfigManager_CurrentProfileChanged;
         }
 
         public string SmsText
@@ -37,6 +38,7 @@ namespace GH1x00Configurator.Common.GUI
             if (disposing)
             {
                 ConfigManager.Instance.CurrentProfileChanged -= ConfigManager_CurrentProfileChanged;
+                ConfigManager.Instance.ProfileChanged -= ConfigManager_CurrentProfileChanged;
             }
             base.Dispose(disposing);
         }
