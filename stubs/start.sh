@@ -3,7 +3,7 @@
 # (stubs/user32, which Mono loads as libuser32.so from the program's folder in place of
 # user32.dll), starts the device stand-ins whose scripts exist (stubs/tracker/run.sh,
 # stubs/modem/run.sh), then runs the program, inside Xvfb when there is no display. The
-# stand-ins are stopped when the program ends. Usage: bash stubs/start.sh
+# stand-ins are stopped when the program (and any copy it restarted) ends. Usage: bash stubs/start.sh
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 out="$root/004_GH1x00Configurator/bin/Debug/net48"
@@ -33,7 +33,9 @@ for device in tracker:/dev/ttyUSB7 modem:/dev/ttyUSB8; do
     fi
 done
 
-run=(env LD_PRELOAD="$PTYSHIM" MONO_IOMAP=all mono "$out/GH1x00Configurator.exe")
+# The program restarts itself after a language change: the stand-ins (and Xvfb) stay until no
+# copy of it runs.
+run=(env LD_PRELOAD="$PTYSHIM" MONO_IOMAP=all bash -c 'mono "$0"; while pgrep -f "mono $0" >/dev/null; do sleep 1; done' "$out/GH1x00Configurator.exe")
 if [ -n "${DISPLAY:-}" ]; then
     "${run[@]}"
 else

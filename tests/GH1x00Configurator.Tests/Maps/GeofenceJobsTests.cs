@@ -165,13 +165,7 @@ namespace GH1x00Configurator.Tests.Maps
         {
             using (ModemStandIn modem = new ModemStandIn())
             {
-                GsmSerialPortConfig config = new GsmSerialPortConfig();
-                config.PortName = modem.Port;
-                // The main window asks whether to move the modem's messages to the computer.
-                using (MainFormFixture.Answer("No"))
-                {
-                    Assert.True(ConnHandler.ModemConnHandler.Connect(config));
-                }
+                Assert.True(MainFormFixture.ConnectModem(modem));
                 try
                 {
                     Open();

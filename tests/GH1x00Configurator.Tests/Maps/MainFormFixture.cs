@@ -3,8 +3,11 @@ using System.Collections;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using GH1x00Configurator.Common.Config;
+using GH1x00Configurator.Common.GUI.Conn;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Mapping;
+using GH1x00Configurator.Tests.Gsm;
 using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
@@ -123,6 +126,20 @@ namespace GH1x00Configurator.Tests.Maps
         {
             object location = Call(StandIn, "XYToLocation", x, y);
             return new[] { (double)Get(location, "Latitude"), (double)Get(location, "Longitude") };
+        }
+
+        /// <summary>
+        /// Connects the modem stand-in as the main window does; the window asks whether to move
+        /// the modem's messages to the computer, and No is answered.
+        /// </summary>
+        public static bool ConnectModem(ModemStandIn modem)
+        {
+            GsmSerialPortConfig config = new GsmSerialPortConfig();
+            config.PortName = modem.Port;
+            using (Answer("No"))
+            {
+                return ConnHandler.ModemConnHandler.Connect(config);
+            }
         }
 
         /// <summary>
