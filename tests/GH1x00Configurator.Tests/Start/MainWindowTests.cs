@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -60,6 +61,25 @@ namespace GH1x00Configurator.Tests.Start
 
             Field<ToolStripButton>("mapsToolStripButton").PerformClick();
             Assert.Same(Field<SplitContainer>("mapAndTrackLogContainer"), Shown);
+        }
+
+        [Fact]
+        public void ToolStripsKeepTheirRowAndButtonsInAWideWindow()
+        {
+            System.Drawing.Size size = MainWindow.Form.Size;
+            MainWindow.Form.Width = 1250;
+            try
+            {
+                MainWindow.WaitFor(() => false, 200);
+                ToolStrip sms = Field<ToolStrip>("smsToolStrip");
+                Assert.True(Field<ToolStripContainer>("toolStripContainer").TopToolStripPanel.Height >= Field<ToolStrip>("navigationToolStrip").Bottom);
+                Assert.Contains(Field<ToolStripButton>("smsShowAllOnMapToolStripButton"), sms.Items.Cast<ToolStripItem>());
+                Assert.True(sms.Width >= 3 * sms.ImageScalingSize.Width);
+            }
+            finally
+            {
+                MainWindow.Form.Size = size;
+            }
         }
 
         [Fact]
