@@ -15,6 +15,7 @@ using GH1x00Configurator.GPS;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Tests.Gps;
 using GH1x00Configurator.Tests.Gsm;
+using GH1x00Configurator.Tests.Maps;
 using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
@@ -102,24 +103,6 @@ namespace GH1x00Configurator.Tests.Logs
             ((ToolStripItem)Member(Logs, item)).PerformClick();
         }
 
-        /// <summary>
-        /// Until disposed, presses the first button of these texts in any modal window (message
-        /// boxes, the save dialog).
-        /// </summary>
-        private static IDisposable Answering(params string[] texts)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += delegate
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                Button button = form == null ? null : form.Controls.OfType<Button>().FirstOrDefault(b => texts.Contains(b.Text.Replace("&", "")));
-                if (button != null)
-                    button.PerformClick();
-            };
-            timer.Start();
-            return timer;
-        }
-
         private static void ReadFromTracker(string item, int points)
         {
             Click(item);
@@ -153,7 +136,7 @@ namespace GH1x00Configurator.Tests.Logs
                 ((System.Diagnostics.Process)Member(tracker, "socat")).Kill();
                 Thread.Sleep(200);
                 ToolStrip strip = (ToolStrip)Member(Logs, "gridToolStrip");
-                using (Answering("OK"))
+                using (MainFormFixture.Answer("OK"))
                 {
                     Click("alarmPointsToolStripMenuItem1");
                     Assert.False(strip.Enabled);
@@ -168,7 +151,7 @@ namespace GH1x00Configurator.Tests.Logs
         public void ClearingAllPointsEmptiesTheTrackersLogs()
         {
             using (TrackerStandIn tracker = new TrackerStandIn())
-            using (Answering("Yes", "OK"))
+            using (MainFormFixture.Answer("Yes", "OK"))
             {
                 Assert.True(tracker.Connect());
                 Click("clearAllPointsToolStripMenuItem");
@@ -184,7 +167,7 @@ namespace GH1x00Configurator.Tests.Logs
                 Assert.True(tracker.Connect());
                 ReadFromTracker("eventPointsToolStripMenuItem1", 40);
             }
-            using (Answering("OK"))
+            using (MainFormFixture.Answer("OK"))
             {
                 Click("saveToolStripButton1");
             }
@@ -207,7 +190,7 @@ namespace GH1x00Configurator.Tests.Logs
             // Deleted behind the list's back, so reading it fails.
             storage.DeleteLog(logId);
             Panel loading = (Panel)Member(Logs, "loadPanel");
-            using (Answering("OK"))
+            using (MainFormFixture.Answer("OK"))
             {
                 Logs.DisplayLogEntries(logId);
                 Assert.True(loading.Visible);

@@ -17,10 +17,11 @@ namespace GH1x00Configurator.Tests.Shared
     /// <summary>
     /// The one main window of a test run, shown as Program.Main shows it, for the tests of the
     /// "MainWindow" collection (every test class that needs a main window: xunit orders collections
-    /// at random, so the window's hooks must go before any other collection runs). A process can build only one MainForm (the map plug-in's control
-    /// goes with the first), and a main window reacts to tracker and modem connections with modal
-    /// questions, so when the collection ends the window is hidden and the windows are taken off the
-    /// program's shared objects rather than closed.
+    /// at random, so the window's hooks must go before any other collection runs). A process can
+    /// build only one MainForm (the map plug-in's control goes with the first), and a main window
+    /// reacts to tracker and modem connections with modal questions, so when the collection ends
+    /// the window is hidden and the windows are taken off the program's shared objects rather than
+    /// closed.
     /// </summary>
     [CollectionDefinition("MainWindow")]
     public sealed class MainWindow : ICollectionFixture<MainWindow>, IDisposable

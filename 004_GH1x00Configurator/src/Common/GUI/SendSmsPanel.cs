@@ -9,8 +9,8 @@ using Jalterex.Windows.Forms;
 namespace GH1x00Configurator.Common.GUI
 {
     /// <summary>
-    /// Sends a text message through the GSM modem: the recipient (the current profile's phone, also
-    /// after the profile is edited, which may be edited here), the text and a Send button.
+    /// Sends a text message through the GSM modem: the recipient (the current profile's phone, kept
+    /// up to date when that profile is edited; it may be changed here), the text and a Send button.
     /// </summary>
     public class SendSmsPanel : UserControl
     {
@@ -23,8 +23,8 @@ namespace GH1x00Configurator.Common.GUI
         {
             InitializeComponent();
             showCurrentProfilePhone();
-            ConfigManager.Instance.CurrentProfileChanged += ConfigManager_CurrentProfileChanged;
-            ConfigManager.Instance.ProfileChanged += ConfigManager_CurrentProfileChanged;
+            ConfigManager.Instance.CurrentProfileChanged += ConfigManager_ProfileChanged;
+            ConfigManager.Instance.ProfileChanged += ConfigManager_ProfileChanged;
         }
 
         public string SmsText
@@ -37,8 +37,8 @@ namespace GH1x00Configurator.Common.GUI
         {
             if (disposing)
             {
-                ConfigManager.Instance.CurrentProfileChanged -= ConfigManager_CurrentProfileChanged;
-                ConfigManager.Instance.ProfileChanged -= ConfigManager_CurrentProfileChanged;
+                ConfigManager.Instance.CurrentProfileChanged -= ConfigManager_ProfileChanged;
+                ConfigManager.Instance.ProfileChanged -= ConfigManager_ProfileChanged;
             }
             base.Dispose(disposing);
         }
@@ -49,7 +49,7 @@ namespace GH1x00Configurator.Common.GUI
             recipientTextBox.Text = profile == null ? string.Empty : profile.Phone;
         }
 
-        private void ConfigManager_CurrentProfileChanged(object sender, EventArgs e)
+        private void ConfigManager_ProfileChanged(object sender, EventArgs e)
         {
             showCurrentProfilePhone();
         }
