@@ -149,6 +149,9 @@ namespace GH1x00Configurator.Tests.Gps
                 {
                     Port.ReadTrackLogAsync(1, "task");
                     Assert.True(done.WaitOne(10000));
+                    // Without a UI context the posts run on pool threads: wait for the last one
+                    // before the handlers go.
+                    Assert.True(ModemStandIn.WaitFor(() => { lock (progress) return progress.Contains(60); }));
                 }
                 finally
                 {
@@ -161,7 +164,6 @@ namespace GH1x00Configurator.Tests.Gps
                 Assert.Equal(60, result.Data.Rows.Count);
                 Assert.Equal(60, result.Header.Locations);
                 Assert.Equal(TrackLogSource.RealTime, result.Header.Source);
-                Assert.True(ModemStandIn.WaitFor(() => { lock (progress) return progress.Contains(60); }));
                 Assert.Equal(OpCompletionStatus.Done, Port.DeleteTrackLog(1) | Port.DeleteTrackLog(2));
             }
         }
