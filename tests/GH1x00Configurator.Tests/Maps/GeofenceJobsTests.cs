@@ -141,6 +141,28 @@ namespace GH1x00Configurator.Tests.Maps
         }
 
         [Fact]
+        public void TheBoxAboveTheMapSwitchesPickingOffAndOn()
+        {
+            Zone(0).Params[0].Value = "1";
+            Open();
+            PanelButton("selectOnMapButton").PerformClick();
+            CheckBox box = (CheckBox)MainFormFixture.Get(MapPanel.Default.DonePanel, "enableOperationCheckBox");
+            try
+            {
+                MainFormFixture.Call(box, "OnClick", EventArgs.Empty);
+                Assert.False(MapManager.Default.CircleSelectionMode);
+                MainFormFixture.Call(box, "OnClick", EventArgs.Empty);
+                Assert.True(MapManager.Default.CircleSelectionMode);
+            }
+            finally
+            {
+                // The main window stays on the map after a switch until Done.
+                MapPanel.Default.DonePanel.Done();
+                PanelButton("selectOnMapButton").PerformClick();
+            }
+        }
+
+        [Fact]
         public void ChangedZonesGoToTheTrackerByCable()
         {
             using (TrackerStandIn tracker = new TrackerStandIn())

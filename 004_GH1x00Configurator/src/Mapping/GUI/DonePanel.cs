@@ -6,13 +6,13 @@ namespace GH1x00Configurator.Mapping.GUI
 {
     /// <summary>
     /// The strip MapPanel shows above the map while a circle is picked on the map: the map's
-    /// circle-selection instructions and a Done button.
+    /// circle-selection instructions, a box that switches the picking on and off and a Done button.
     /// </summary>
     public class DonePanel : UserControl
     {
         private readonly Label instructionsLabel = new Label();
         private readonly Button doneButton = new Button();
-        private bool enableOperation;
+        private readonly CheckBox enableOperationCheckBox = new CheckBox();
 
         public DonePanel()
         {
@@ -24,8 +24,14 @@ namespace GH1x00Configurator.Mapping.GUI
             doneButton.Dock = DockStyle.Right;
             doneButton.Click += new EventHandler(doneButton_Click);
 
+            enableOperationCheckBox.Text = Resources.SelectOnMap;
+            enableOperationCheckBox.AutoSize = true;
+            enableOperationCheckBox.Dock = DockStyle.Left;
+            enableOperationCheckBox.Click += new EventHandler(enableOperationCheckBox_Click);
+
             Controls.Add(instructionsLabel);
             Controls.Add(doneButton);
+            Controls.Add(enableOperationCheckBox);
             Height = 32;
         }
 
@@ -35,8 +41,8 @@ namespace GH1x00Configurator.Mapping.GUI
         public event EventHandler DoneEvent;
 
         /// <summary>
-        /// For a switch of the operation made on the panel. Nothing on this panel switches it, and
-        /// setting EnableOperation from code does not raise it, so it is not raised.
+        /// Raised when the user switches the operation with the panel's box; setting
+        /// EnableOperation from code does not raise it.
         /// </summary>
         public event EnabledChangedHandler EnableOperationChanged;
 
@@ -51,8 +57,8 @@ namespace GH1x00Configurator.Mapping.GUI
         /// </summary>
         public bool EnableOperation
         {
-            get { return enableOperation; }
-            set { enableOperation = value; }
+            get { return enableOperationCheckBox.Checked; }
+            set { enableOperationCheckBox.Checked = value; }
         }
 
         public string Instructions
@@ -75,6 +81,14 @@ namespace GH1x00Configurator.Mapping.GUI
         private void doneButton_Click(object sender, EventArgs e)
         {
             Done();
+        }
+
+        private void enableOperationCheckBox_Click(object sender, EventArgs e)
+        {
+            if (EnableOperationChanged != null)
+            {
+                EnableOperationChanged(this, new EnabledChangedEventArgs(enableOperationCheckBox.Checked));
+            }
         }
     }
 }
