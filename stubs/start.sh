@@ -2,8 +2,9 @@
 # Starts GH1x00Configurator under Mono: builds the program, the pty shim and the user32 stand-in
 # (stubs/user32, which Mono loads as libuser32.so from the program's folder in place of
 # user32.dll), starts the device stand-ins whose scripts exist (stubs/tracker/run.sh,
-# stubs/modem/run.sh), then runs the program, inside Xvfb when there is no display. The
-# stand-ins are stopped when the program (and any copy it restarted) ends. Usage: bash stubs/start.sh
+# stubs/modem/run.sh) and the update server stand-in (stubs/update-server/run.sh), then runs the
+# program, inside Xvfb when there is no display. The stand-ins are stopped when the program (and any
+# copy it restarted) ends. Usage: bash stubs/start.sh
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 out="$root/004_GH1x00Configurator/bin/Debug/net48"
@@ -32,6 +33,8 @@ for device in tracker:/dev/ttyUSB7 modem:/dev/ttyUSB8; do
         done
     fi
 done
+setsid bash "$root/stubs/update-server/run.sh" 2>/dev/null &
+groups+=("$!")
 
 # The program restarts itself after a language change: the stand-ins (and Xvfb) stay until no
 # copy of it runs.

@@ -186,6 +186,24 @@ namespace GH1x00Configurator
 				this["UICulture"] = value;
 			}
 		}
+
+		/// <summary>
+		/// Address of the file on the update server that holds the latest version number.
+		/// </summary>
+		[global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8765/latest-version.txt")]
+		[global::System.Configuration.UserScopedSetting()]
+		[global::System.Configuration.SettingsProvider(typeof(CustomAppConfigSettingsProvider))]
+		public string UpdateServerUrl
+		{
+			get
+			{
+				return ((string)(this["UpdateServerUrl"]));
+			}
+			set
+			{
+				this["UpdateServerUrl"] = value;
+			}
+		}
 		#endregion
 
 		#region LogsForm settings

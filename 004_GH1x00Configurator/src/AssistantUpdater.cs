@@ -1,8 +1,8 @@
-// The update server this updater asks is outside the program; LatestVersion below is a plain
-// stand-in for it that always answers with the running version, i.e. "no newer version".
 using System;
 using System.Globalization;
+using System.Net;
 using System.Windows.Forms;
+using GH1x00Configurator.Properties;
 using Jalterex.Windows.Forms;
 using Microsoft.Win32;
 
@@ -37,24 +37,40 @@ namespace GH1x00Configurator
         }
 
         /// <summary>
-        /// Asks the update server for the latest version and tells the user the outcome.
+        /// Asks the update server (AppConfig.UpdateServerUrl) for the latest version and tells the
+        /// user the outcome.
         /// </summary>
         public static void AssistantUpdate()
         {
             Version current = new Version(Application.ProductVersion);
-            Version latest = LatestVersion();
+            string answer;
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    answer = client.DownloadString(AppConfig.Default.UpdateServerUrl).Trim();
+                }
+            }
+            catch (WebException ex)
+            {
+                ShowError(Resources.UpdateServerUnreachableFormat, ex.Message);
+                return;
+            }
+            Version latest;
+            if (!Version.TryParse(answer, out latest))
+            {
+                ShowError(Resources.UpdateNotAVersionFormat, answer);
+                return;
+            }
             string text = latest > current
-                ? String.Format(CultureInfo.CurrentCulture, "{0} {1} is available; you have {2}.", Application.ProductName, latest, current)
-                : String.Format(CultureInfo.CurrentCulture, "{0} {1} is the latest version.", Application.ProductName, current);
+                ? String.Format(CultureInfo.CurrentCulture, Resources.UpdateAvailableFormat, Application.ProductName, latest, current)
+                : String.Format(CultureInfo.CurrentCulture, Resources.UpdateLatestVersionFormat, Application.ProductName, current);
             RtlAwareMessageBox.Show(Form.ActiveForm, text, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        /// <summary>
-        /// Stand-in for the update server's answer.
-        /// </summary>
-        private static Version LatestVersion()
+        private static void ShowError(string format, string detail)
         {
-            return new Version(Application.ProductVersion);
+            RtlAwareMessageBox.Show(Form.ActiveForm, String.Format(CultureInfo.CurrentCulture, format, detail), Resources.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

@@ -2599,9 +2599,45 @@ namespace GH1x00Configurator.Properties {
         /// <summary>
         ///   Looks up a localized string.
         /// </summary>
+        internal static string UpdateAvailableFormat {
+            get {
+                return ResourceManager.GetString("UpdateAvailableFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string UpdateLatestVersionFormat {
+            get {
+                return ResourceManager.GetString("UpdateLatestVersionFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
         internal static string UpdateLocalDate {
             get {
                 return ResourceManager.GetString("UpdateLocalDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string UpdateNotAVersionFormat {
+            get {
+                return ResourceManager.GetString("UpdateNotAVersionFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string UpdateServerUnreachableFormat {
+            get {
+                return ResourceManager.GetString("UpdateServerUnreachableFormat", resourceCulture);
             }
         }
         
