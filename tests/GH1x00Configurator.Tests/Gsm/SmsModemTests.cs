@@ -23,6 +23,17 @@ namespace GH1x00Configurator.Tests.Gsm
             SMS.Default.Close();
         }
 
+        /// <summary>
+        /// Runs each post at once on the posting thread.
+        /// </summary>
+        private sealed class InOrderContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                callback(state);
+            }
+        }
+
         private static bool open(ModemStandIn standIn)
         {
             return SMS.Default.Open(new SerialPort(standIn.Port, 115200));
@@ -104,6 +115,9 @@ namespace GH1x00Configurator.Tests.Gsm
                 SMS.Default.MessageStateChanged += handler;
                 try
                 {
+                    // Pool posts may run together or out of order; the program's UI thread runs
+                    // them in turn.
+                    SynchronizationContext.SetSynchronizationContext(new InOrderContext());
                     SMS.Default.SendSMSAsync("+37061234567", "PSW:1234;ALARM:OFF");
                     Assert.True(ModemStandIn.WaitFor(() => states.Count == 3));
                 }
