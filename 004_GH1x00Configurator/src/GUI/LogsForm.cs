@@ -577,10 +577,12 @@ namespace GH1x00Configurator.GUI
 				catch { profileId = -1; }
 			}
 
-			// With no selected value, the filter receives -1.
-			if (profileComboBox.SelectedValue != null)
+			// The id is read from the binding source's row (the combo box shows the same row; under
+			// Mono its index can still point into the old list). With no row, the filter receives -1.
+			DataRowView row = _profileBindingSource.Current as DataRowView;
+			if (row != null)
 			{
-				profileId = Convert.ToInt32(profileComboBox.SelectedValue, NumberFormatInfo.InvariantInfo);
+				profileId = Convert.ToInt32(row["ProfileId"], NumberFormatInfo.InvariantInfo);
 			}
 			_internalLogBindingSource.ApplyProfileFilter(profileId);
 		}

@@ -127,6 +127,25 @@ namespace GH1x00Configurator.Tests.Logs
         }
 
         [Fact]
+        public void TheCurrentProfileIsRemovedWhileAnotherIsListedBeforeIt()
+        {
+            // The fixture's profile is listed first, this one after it.
+            Profile second = ConfigManager.Instance.CreateProfile("logs-" + Guid.NewGuid().ToString("N"), "", "1.0", "", "");
+            try
+            {
+                ConfigManager.Instance.SetProfileByName(second.Name);
+                ConfigManager.Instance.RemoveProfile(second);
+                Assert.Null(Profiles.Instance.FindById(second.Id));
+                ListView profiles = (ListView)Member(window.Main, "profilesListView");
+                Assert.DoesNotContain(profiles.Items.Cast<ListViewItem>(), item => item.Text == second.Name);
+            }
+            finally
+            {
+                ConfigManager.Instance.SetProfileByName(window.Profile.Name);
+            }
+        }
+
+        [Fact]
         public void AnErrorFromTheTrackerUnlocksTheWindow()
         {
             using (TrackerStandIn tracker = new TrackerStandIn())
