@@ -148,6 +148,7 @@ namespace GH1x00Configurator.Mapping
                 {
                     result &= veContainer.DeleteCircle(circles[id][veContainer]);
                 }
+                circles.Remove(id);
             }
             return result;
         }
@@ -447,8 +448,7 @@ namespace GH1x00Configurator.Mapping
             {
                 this.DeleteCircle(circleId);
             }
-            // Circle table entries for these ids are not removed here; DeleteAllCircles clears
-            // that table afterwards.
+            // DeleteCircle also takes these ids out of the circle table.
             this.StaticCircles.Clear();
         }
 

@@ -328,27 +328,31 @@ namespace GH1x00Configurator.Mapping.MapPoint {
         }
 
         public void DeleteAllPushpins() {
-            try {
-                // Removes every pushpin data set on the map, including ones added through
-                // AddPushpin and the async worker.
-                foreach (global::MapPoint.DataSet dataSet in map.DataSets) {
-                    if (dataSet.DataMapType == GeoDataMapType.geoDataMapTypePushpin) {
-                        dataSet.Delete();
+            // Takes the async worker's lock, so a running worker does not add to the map or
+            // trackLines while they are cleared.
+            lock (this) {
+                try {
+                    // Removes every pushpin data set on the map, including ones added through
+                    // AddPushpin and the async worker.
+                    foreach (global::MapPoint.DataSet dataSet in map.DataSets) {
+                        if (dataSet.DataMapType == GeoDataMapType.geoDataMapTypePushpin) {
+                            dataSet.Delete();
+                        }
                     }
-                }
 
-                foreach (global::MapPoint.Shape trackLine in trackLines) {
-                    trackLine.Delete();
-                }
+                    foreach (global::MapPoint.Shape trackLine in trackLines) {
+                        trackLine.Delete();
+                    }
                 
-                foreach (global::MapPoint.Shape dynamicTrack in dynamicTracks.Values) {
-                    dynamicTrack.Delete();
+                    foreach (global::MapPoint.Shape dynamicTrack in dynamicTracks.Values) {
+                        dynamicTrack.Delete();
+                    }
+                } catch { }
+                finally {
+                    trackLines.Clear();
+                    dynamicTracks.Clear();
+                    dynamicTracksLocations.Clear();
                 }
-            } catch { }
-            finally {
-                trackLines.Clear();
-                dynamicTracks.Clear();
-                dynamicTracksLocations.Clear();
             }
         }
 
@@ -360,10 +364,10 @@ namespace GH1x00Configurator.Mapping.MapPoint {
             
                 if (o != null) {
                     AsyncOperation asyncOp = o as AsyncOperation;
-                    // Posts a cancelled completion but does not stop the queued worker or remove
-                    // the task id from userStateToLifetime. The worker's later Post or
-                    // PostOperationCompleted then hits the InvalidOperationException handled in
-                    // AddPushpinCollectionWorker.
+                    // Frees the task id and posts a cancelled completion but does not stop the
+                    // queued worker. The worker's later Post then hits the InvalidOperationException
+                    // handled in AddPushpinCollectionWorker, and its completion is not posted again.
+                    userStateToLifetime.Remove(taskId);
                     AsyncCompletedEventArgs e = new AsyncCompletedEventArgs(null, true, asyncOp.UserSuppliedState);
                     asyncOp.PostOperationCompleted(onAddPushpinCollectionCompletedDelegate, e);
                 }
@@ -644,6 +648,10 @@ namespace GH1x00Configurator.Mapping.MapPoint {
             
             // Ends the operation.
             lock (userStateToLifetime.SyncRoot) {
+                // An operation that CancelAsync already ended is not registered any more.
+                if (userStateToLifetime[asyncOp.UserSuppliedState] != asyncOp) {
+                    return;
+                }
                 // The task id is freed before the completed event is posted, so a handler may
                 // start a new task reusing the same id.
                 userStateToLifetime.Remove(asyncOp.UserSuppliedState);
@@ -656,8 +664,8 @@ namespace GH1x00Configurator.Mapping.MapPoint {
             Exception exception = null;
             ProgressChangedEventArgs progressChangedArgs = null;
 
-            // Locks on this instance so only one worker changes the map and trackLines at a time.
-            // AddPushpin and the circle methods do not take this lock.
+            // Locks on this instance so only one worker changes the map and trackLines at a time;
+            // DeleteAllPushpins takes the same lock. AddPushpin and the circle methods do not.
             lock(this) {
                 try {
                     Shape lineShape = null;
@@ -701,11 +709,13 @@ namespace GH1x00Configurator.Mapping.MapPoint {
                     }
                 }
                 catch (InvalidOperationException ex) {
-                    // Compared by message text. If the operation was already ended, for example by
-                    // CancelAsync, the worker returns at once and never calls the completion
-                    // method. So the task id stays in userStateToLifetime.
-                    if (ex.Message == "This operation has already had OperationCompleted called on it and further calls are illegal.") {
-                        return;
+                    // If the operation was already ended by CancelAsync, which took it out of
+                    // userStateToLifetime, the worker returns at once and never calls the
+                    // completion method.
+                    lock (userStateToLifetime.SyncRoot) {
+                        if (userStateToLifetime[asyncOp.UserSuppliedState] != asyncOp) {
+                            return;
+                        }
                     }
 
                     exception = ex;

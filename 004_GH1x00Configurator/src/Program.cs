@@ -46,7 +46,7 @@ namespace GH1x00Configurator
 						MessageBoxIcon.Asterisk);
 
 					// Send a message to currently running application so to have it's main form “raised” as foreground window
-					IntPtr alreadyRunningApplicationHandle = Common.User32Imports.FindWindow(TRACK_ASSISTANT_GUID.ToString(), string.Empty);
+					IntPtr alreadyRunningApplicationHandle = Common.User32Imports.FindWindow(TRACK_ASSISTANT_GUID.ToString(), null);
 					if (alreadyRunningApplicationHandle != IntPtr.Zero)
 					{
 						// The receiving window is found by the application guid as its class name,
@@ -95,13 +95,14 @@ namespace GH1x00Configurator
 							log.Debug("DB corrupted. Deleting file ...");
 							try
 							{
-								// A failed delete is only logged; the restarted copy will then
-								// meet the same corrupted storage again.
+								// A failed delete ends the program without a restart, which would
+								// only meet the same corrupted storage again.
 								DataStorage.StorageAccess.DeleteStorage();
 							}
 							catch (Exception ex)
 							{
 								log.Error("Deleting DB file", ex);
+								return;
 							}
 						}
 

@@ -16,6 +16,8 @@ namespace GH1x00Configurator
 
         private Mutex oneInstanceMutex = null;
 
+        private bool acquired = false;
+
         private SingleInstanceRunner()
         {
         }
@@ -42,9 +44,10 @@ namespace GH1x00Configurator
             var createdNew = false;
 
             // The Global\ prefix makes the mutex visible across all sessions on the machine. The
-            // thread owns it only when createdNew is true; otherwise another copy already holds
-            // it.
+            // thread owns it when createdNew is true; otherwise only if no other copy holds it.
             oneInstanceMutex = new Mutex(true, "Global\\GH_Monitoring_Configurator", out createdNew);
+            // Ownership is taken once, here, so the one ReleaseMutex in Release frees it.
+            acquired = createdNew || oneInstanceMutex.WaitOne(0, false);
             log.InfoFormat("Starting Tracker Monitoring, createdNew={0}", createdNew);
         }
 
@@ -65,7 +68,7 @@ namespace GH1x00Configurator
         /// <value>
         /// 	<c>true</c> if this instance is acquired; otherwise, <c>false</c>.
         /// </value>
-        public bool IsAcquired { get { return oneInstanceMutex.WaitOne(0, false); } }
+        public bool IsAcquired { get { return acquired; } }
 
         #region IDisposable
         /// <summary>

@@ -84,9 +84,13 @@ namespace GH1x00Configurator
 			// Only instances taken from ReceivedSmsMessages can match.
 			foreach (SmsMessageRowData smsMessage in smsMessageRowDataList)
 			{
-				if (result = result & ReceivedSmsMessages.Remove(smsMessage))
+				if (ReceivedSmsMessages.Remove(smsMessage))
 				{
 					remove(smsMessage);
+				}
+				else
+				{
+					result = false;
 				}
 			}
 			// Raised only when every item was found. An empty list returns true and still raises
@@ -104,9 +108,13 @@ namespace GH1x00Configurator
 			// Matches by reference, as in RemoveReceivedSmsMessages.
 			foreach (SmsMessageRowData smsMessage in smsMessageRowDataList)
 			{
-				if (result = result & SentSmsMessages.Remove(smsMessage))
+				if (SentSmsMessages.Remove(smsMessage))
 				{
 					remove(smsMessage);
+				}
+				else
+				{
+					result = false;
 				}
 			}
 			if (result)
@@ -153,7 +161,8 @@ namespace GH1x00Configurator
             SmsMessageRowData smsMessageRowData;
             foreach(SmsMessage smsMessage in smsMessageList)
             {
-                // Rows built here keep Id 0. Only rows produced by read carry the database id.
+                // Rows built here keep Id 0 until write stores them; rows produced by read carry the
+                // database id.
                 smsMessageRowData = new SmsMessageRowData(smsMessage.PduString, smsMessage.TimeStamp);
                 smsMessageRowDataList.Add(smsMessageRowData);
             }
@@ -208,7 +217,8 @@ namespace GH1x00Configurator
 		/// <param name="smsMessageList"></param>
 		private static void write(SmsMessageType smsMessageType, IEnumerable<SmsMessageRowData> smsMessageList)
 		{
-			// Starts from an empty table with the storage schema. SmsMessageId is not filled here.
+			// Starts from an empty table with the storage schema. SmsMessageId is filled by SaveSms
+			// and copied back to the messages, in the same order.
 			DataTable smsTable = smsStorage.NewDataTable;
 			DataRow row;
 			foreach (SmsMessageRowData sms in smsMessageList)
@@ -222,6 +232,11 @@ namespace GH1x00Configurator
 				smsTable.Rows.Add(row);
 			}
 			smsStorage.SaveSms(smsTable);
+			int index = 0;
+			foreach (SmsMessageRowData sms in smsMessageList)
+			{
+				sms.Id = Convert.ToInt64(smsTable.Rows[index++]["SmsMessageId"], NumberFormatInfo.InvariantInfo);
+			}
 		}
 
 

@@ -341,18 +341,24 @@ namespace GH1x00Configurator
 		
 		/// <summary>
 		/// The Location flag is set only when the whole "Fix:lat,lon Sat:n" sequence matches, with
-		/// exactly one space before Sat.
+		/// exactly one space before Sat, and both coordinates are numbers.
 		/// </summary>
 		private static bool getMatchingGpsData(string input, ref ISmsResponse smsResponse)
 		{
             int sattelites = 0;
+            double latitude, longitude;
             if (gpsDataRegex.IsMatch(input))
             {
                 Match m = gpsDataRegex.Match(input);
-                // The lat and lon groups may match an empty string, for example "Fix:, Sat:5".
-                // double.Parse then throws FormatException, which propagates out of ParseResponse.
-                smsResponse.Latitude = double.Parse(m.Groups["lat"].Value, NumberStyles.Float, CultureInfo.InvariantCulture);
-                smsResponse.Longitude = double.Parse(m.Groups["lon"].Value, NumberStyles.Float, CultureInfo.InvariantCulture);
+                // The lat and lon groups may match an empty string, for example "Fix:, Sat:5" from a
+                // tracker without a GPS fix; such a reply carries no location.
+                if (!double.TryParse(m.Groups["lat"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out latitude)
+                    || !double.TryParse(m.Groups["lon"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out longitude))
+                {
+                    return false;
+                }
+                smsResponse.Latitude = latitude;
+                smsResponse.Longitude = longitude;
                 // A missing or overlong satellite count leaves 0 without failing the parse.
                 Int32.TryParse(m.Groups["sat"].Value, out sattelites);
                 smsResponse.Satellites =  sattelites;

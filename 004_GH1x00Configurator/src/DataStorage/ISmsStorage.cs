@@ -14,12 +14,12 @@ namespace GH1x00Configurator.DataStorage
 
         /// <summary>
         /// An empty table with the columns MessageType, TimeStamp and PDU, to be filled and passed
-        /// to SaveSms.
+        /// to SaveSms, and SmsMessageId, which SaveSms fills.
         /// </summary>
         DataTable NewDataTable { get; }
 
         /// <summary>
-        /// Adds the rows of the table; each gets a new SmsMessageId.
+        /// Adds the rows of the table; each gets a new SmsMessageId, also written into its row.
         /// </summary>
         bool SaveSms(DataTable data);
 

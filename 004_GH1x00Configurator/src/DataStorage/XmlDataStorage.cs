@@ -335,6 +335,7 @@ namespace GH1x00Configurator.DataStorage
                 table.Columns.Add("MessageType", typeof(Byte));
                 table.Columns.Add("TimeStamp", typeof(DateTime)).DateTimeMode = DataSetDateTime.Unspecified;
                 table.Columns.Add("PDU", typeof(String));
+                table.Columns.Add("SmsMessageId", typeof(Int64));
                 return table;
             }
         }
@@ -349,7 +350,10 @@ namespace GH1x00Configurator.DataStorage
                 try
                 {
                     foreach (DataRow row in data.Rows)
+                    {
+                        row["SmsMessageId"] = id;
                         sms.Rows.Add(id++, row["MessageType"], row["TimeStamp"], row["PDU"]);
+                    }
                     Save();
                     _dataSet.AcceptChanges();
                 }

@@ -99,6 +99,11 @@ namespace GH1x00Configurator.GUI
             {
                 mainProgressBar.Visible = false;
             }
+            else
+            {
+                // Shown again for a read started by Refresh.
+                mainProgressBar.Visible = true;
+            }
         }
 
         /// <summary>

@@ -101,6 +101,9 @@ namespace GH1x00Configurator.GUI
 		//--- Callback method
 		private void CloseCallback(IAsyncResult ar)
 		{
+			// EndInvoke passes on an exception of SetPuk, which is then shown and logged.
+			try { this._pukCallback.EndInvoke(ar); }
+			catch(Exception ex) { Program.LogAndShowException(ex, false); }
 			MethodInvoker method = new MethodInvoker(	
 			delegate()
 			{

@@ -99,13 +99,14 @@ namespace GH1x00Configurator.GUI
 			{
 				try
 				{
-					// Only the last character is tested; a single character parses only if it is a
-					// digit 0-9.
-					Convert.ToInt16(textBox.Text.Substring(strLength-1));//последний из символ введенных пользователем,проверка на правильность символа
+					// Every character is tested, so a pasted text or a letter typed between digits
+					// is caught too.
+					foreach(char c in textBox.Text) if(c<'0'||c>'9') throw new FormatException();
 				}
 				catch
 				{
-					string text=textBox.Text.Substring(0,strLength-1);
+					// Only the digits are kept.
+					string text=System.Text.RegularExpressions.Regex.Replace(textBox.Text,"[^0-9]",string.Empty);
 					// Setting Text raises TextChanged again, so CheckText re-runs on the trimmed
 					// text before the warning is shown.
 					textBox.Text=string.Empty;

@@ -453,7 +453,7 @@ namespace GH1x00Configurator.GUI
             {
                 SplashSendForm splashSendForm  = null;
                 // Configuration numbers 1 to 3 pick the slot passed to SplashSendForm. Any other
-                // value sends nothing, but the changes are still cleared.
+                // value sends nothing, and the changes are kept.
                 switch(activeConfigurationNum)
                 {
                     case 1:
@@ -477,20 +477,24 @@ namespace GH1x00Configurator.GUI
                             // A failed write drops the tracker connection.
                             ConnHandler.TrackerConnHandler.Disconnect();
                         }
+                        else
+                        {
+                            // Changes are cleared only once they are written.
+                            changedMessages.ClearChanges();
+                        }
                     }
                 }
-                // Changes are cleared whether or not the send succeeded.
-                changedMessages.ClearChanges();
             }
             else if(SMS.Default.IsValidGsmModem &&
                     RtlAwareMessageBox.Show(MainForm.Default, Resources.SendGeoFenceSettings, String.Empty,
                                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                using(Form splashSendSmsForm = new SplashSendSMSForm(changedMessages))
+                using(SplashSendSMSForm splashSendSmsForm = new SplashSendSMSForm(changedMessages))
                 {
                     splashSendSmsForm.ShowDialog(this);
+                    if(splashSendSmsForm.Error == null)
+                        changedMessages.ClearChanges();
                 }
-                changedMessages.ClearChanges();
             }
         }
 

@@ -445,11 +445,14 @@ namespace GH1x00Configurator.GUI
                             // use a tracker that did not answer.
                             TrackerConnHandler.Disconnect();
                         }
+                        else
+                        {
+                            // Marks the written messages as unchanged, so the next save reports no
+                            // changes until something is edited again; unwritten ones stay changed.
+                            geoMessages.ClearChanges();
+                        }
                     }
                 }
-                // Marks the sent messages as unchanged, so the next save reports no changes until
-                // something is edited again.
-                geoMessages.ClearChanges();
             }
             else if (SMS.Default.IsValidGsmModem
                 && RtlAwareMessageBox.Show(MainForm.Default,
@@ -466,9 +469,11 @@ namespace GH1x00Configurator.GUI
                     if (splashSend.Error != null)
                         smsErrorProvider.SetError(this.saveSettingsButton, splashSend.Error.Message);
                     else
+                    {
                         smsErrorProvider.Clear();
+                        geoMessages.ClearChanges();
+                    }
                 }
-                geoMessages.ClearChanges();
             }
         }
 

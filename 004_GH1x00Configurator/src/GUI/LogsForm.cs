@@ -1309,9 +1309,9 @@ namespace GH1x00Configurator.GUI
 		{
 			if (_listControler.ListBindingSource == null || _listControler.ListBindingSource.Count == 0) return;
 			_openKmlFile = true;
-			// GetTempFileName creates an empty .tmp file. Only the name with .kml is written and
-			// later deleted.
-			_tempKmlFileName = Path.ChangeExtension(Path.GetTempFileName(), ".kml");
+			// A random name in the temporary folder; only this .kml file is written and later
+			// deleted.
+			_tempKmlFileName = Path.Combine(Path.GetTempPath(), Path.ChangeExtension(Path.GetRandomFileName(), ".kml"));
 			_trackLogKmlWriter.WriteTrackLogAsync(BuildTrackLogHeader(_listControler.ListBindingSource.Count, localTimeToolStripCheckBox.Checked), _listControler.ListBindingSource, Converter.GetPreferedConverter(localTimeToolStripCheckBox.Checked), _tempKmlFileName, _trackLogKmlWriterTaskId = Guid.NewGuid());
 		}
 
@@ -1494,6 +1494,9 @@ namespace GH1x00Configurator.GUI
 				}
 				else
 				{
+					// The list is unlocked and stays unsaved, so the save can be tried again.
+					SetLoadingState(false, false, null, false, false);
+					saveToolStripButton1.Enabled = true;
 					RtlAwareMessageBox.Show(Resources.ErrorMessage, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
@@ -2208,10 +2211,13 @@ namespace GH1x00Configurator.GUI
 
 			private void CommonConfig_SettingChanging(object sender, SettingChangingEventArgs e)
 			{
-				// Every settings change adds this handler to SaveTime_OK again, so it can end up
-				// attached more than once.
+				// The handler is taken off before it is added, so repeated settings changes leave it
+				// attached once.
 				if (OptionsForm.Instance != null)
+				{
+					OptionsForm.Instance.SaveTime_OK -= Instance_optionsOk_Click;
 					OptionsForm.Instance.SaveTime_OK += Instance_optionsOk_Click;
+				}
 
 			}
 		}

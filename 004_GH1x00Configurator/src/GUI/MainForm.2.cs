@@ -68,6 +68,7 @@ namespace GH1x00Configurator.GUI
     /// Device notification handle.
     /// </summary>
     IntPtr deviceNotifyHandle = IntPtr.Zero;
+    IntPtr handleNotifyHandle = IntPtr.Zero;
 
     /// <summary>
     /// Device notification flag. This flag is set whenever device configuration was read.

@@ -283,8 +283,9 @@ namespace GH1x00Configurator.GUI
 
                 Marshal.StructureToPtr(devBroadcastHandle, DevBroadcastHandleBuffer, true);
 
-                // Register for DBT_DEVTYP_HANDLE (DEVICE_NOTIFY_WINDOW_HANDLE).
-                IntPtr devHandleNotify = RegisterDeviceNotification(Handle, DevBroadcastHandleBuffer, 0);
+                // Register for DBT_DEVTYP_HANDLE (DEVICE_NOTIFY_WINDOW_HANDLE). The handle is kept
+                // for StopHandleNotification.
+                handleNotifyHandle = RegisterDeviceNotification(Handle, DevBroadcastHandleBuffer, 0);
 
                 return true;
             }

@@ -280,7 +280,12 @@ namespace GH1x00Configurator.GUI
                     Profile activeProfile = configManager.CurrentProfile;
                     configManager.SetProfileByName(profilesListView.SelectedItems[0].Text);
                     isProfileEdited = editCurrentProfilesListViewProfile();
-                    configManager.SetProfileByName(activeProfile.Name);
+                    // With no profile active before (e.g. a connected device not registered),
+                    // none is left active.
+                    if (activeProfile != null)
+                        configManager.SetProfileByName(activeProfile.Name);
+                    else
+                        configManager.ReleaseCurrentProfile();
                 }
             }
             return isProfileEdited;
@@ -713,6 +718,7 @@ namespace GH1x00Configurator.GUI
                         e.Pin = pinCodeForm.Pin;
                         e.NewPin = pinCodeForm.NewPin;
                     }
+                    pinCodeForm.Dispose();
                 }
                 else
                 {
@@ -724,6 +730,7 @@ namespace GH1x00Configurator.GUI
                     {
                         e.Pin = pinCodeForm.Pin;
                     }
+                    pinCodeForm.Dispose();
                 }
             }
         }

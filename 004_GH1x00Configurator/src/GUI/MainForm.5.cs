@@ -748,13 +748,18 @@ namespace GH1x00Configurator.GUI
                             }
                         }
                         // An empty PIN (dialog cancelled or left blank) is never sent. The
-                        // configuration is still re-read, so ghConfigs may stay null and the SIM
-                        // PIN step below relies on it being present.
+                        // configuration is still re-read; while the device stays locked it is
+                        // null, and the check ends as cancelled.
                         if (!string.IsNullOrEmpty(ghPin))
                         {
                             bool ghPinConnectedSuccessfully = GpsSerialPort.Instance.SetPin(ghPin);
                         }
                         ghConfigs = GpsSerialPort.Instance.ReadMainConfiguration();
+                        if (ghConfigs == null)
+                        {
+                            wasCancelled = true;
+                            continue;
+                        }
                     }
 
                     using (EnterPinForm form = new EnterPinForm())
@@ -797,6 +802,8 @@ namespace GH1x00Configurator.GUI
             }
             catch
             {
+                // The status read before the failure no longer holds.
+                status = null;
                 this.UpdateGUIOnDisconnected();
             }
 

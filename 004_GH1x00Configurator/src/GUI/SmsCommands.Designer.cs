@@ -318,6 +318,7 @@ namespace GH1x00Configurator.GUI
             this.Load += new System.EventHandler(this.SmsCommands_Load);
             this.Controls.SetChildIndex(this.panel, 0);
             this.panel.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
             this.flowLayoutPanel.ResumeLayout(false);

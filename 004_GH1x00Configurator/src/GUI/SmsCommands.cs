@@ -240,12 +240,12 @@ namespace GH1x00Configurator.GUI
             if (smsReceived != null)
             {
                 Profile profile = Profiles.Instance.FindByImei(smsReceived.Imei);
-                // A live alert for a tracker other than the current profile switches the filter to
-                // index 0, which the rest of this panel treats as showing all profiles, so the new
-                // response is not hidden. The handler is detached around the change, because
-                // SelectedIndexChanged would otherwise call RefreshMessages and rebuild the whole
-                // panel here.
-                if (showAlert && filterComboBox.SelectedIndex != 0 && (profile == null || ConfigManager.Instance.CurrentProfile.Imei != smsReceived.Imei))
+                // A live alert for a tracker other than the current profile (or with no current
+                // profile) switches the filter to index 0, which the rest of this panel treats as
+                // showing all profiles, so the new response is not hidden. The handler is detached
+                // around the change, because SelectedIndexChanged would otherwise call
+                // RefreshMessages and rebuild the whole panel here.
+                if (showAlert && filterComboBox.SelectedIndex != 0 && (profile == null || ConfigManager.Instance.CurrentProfile == null || ConfigManager.Instance.CurrentProfile.Imei != smsReceived.Imei))
                 {
                     filterComboBox.SelectedIndexChanged -= filterComboBox_SelectedIndexChanged;
                     filterComboBox.SelectedIndex = 0;

@@ -1041,7 +1041,7 @@ namespace GH1x00Configurator.GUI
 					}
 
 					// check if message has "\r\n" symbols
-					if( destination.Length < index + 2 || ( ( destination.Substring( index, 2 ) != "\r\n" ) && ( index < 1 || destination.Substring( index - 1, 2 ) != "\r\n" ) && ( destination.Length < index + 3 || destination.Substring( index + 1, 2 ) != "\r\n" ) ) )
+					if( ( destination.Length < index + 2 || destination.Substring( index, 2 ) != "\r\n" ) && ( ( index < 1 || destination.Substring( index - 1, 2 ) != "\r\n" ) && ( destination.Length < index + 3 || destination.Substring( index + 1, 2 ) != "\r\n" ) ) )
 					{
 						destination = destination.Remove( index, 1 );
 						destination = destination.Insert( index, "\r\n" );
@@ -1204,6 +1204,11 @@ namespace GH1x00Configurator.GUI
 		/// <param name="e">The <see cref="System.Windows.Forms.DataGridViewCellFormattingEventArgs"/> instance containing the event data.</param>
 		private void dataGridView_CellFormatting( object sender, DataGridViewCellFormattingEventArgs e )
 		{
+			// Header cells (row index -1) have no message.
+			if( e.RowIndex < 0 )
+			{
+				return;
+			}
 			DataRowView bindingData = (DataRowView)messageBindingSource[e.RowIndex];
 
 			// check to see if message is filled
@@ -1517,7 +1522,11 @@ namespace GH1x00Configurator.GUI
 			// The label is right-aligned against edgeMarkingLabel by placing its left edge the
 			// measured text width to the left of the marker. It is recalculated whenever the text
 			// or the marker position changes.
-			int textWidth = (int)Graphics.FromHwnd( memoryStorageCapacityLabel.Handle ).MeasureString( memoryStorageCapacityLabel.Text, memoryStorageCapacityLabel.Font ).Width;
+			int textWidth;
+			using( Graphics graphics = Graphics.FromHwnd( memoryStorageCapacityLabel.Handle ) )
+			{
+				textWidth = (int)graphics.MeasureString( memoryStorageCapacityLabel.Text, memoryStorageCapacityLabel.Font ).Width;
+			}
 			memoryStorageCapacityLabel.Location = new Point( edgeMarkingLabel.Location.X - textWidth, edgeMarkingLabel.Location.Y );
 			log.DebugFormat( "textWidth={0}, memoryStorageCapacityLabel.Location={1}, edgeMarkingLabel.Location={2}", textWidth, memoryStorageCapacityLabel.Location, edgeMarkingLabel.Location );
 		}

@@ -176,10 +176,9 @@ namespace GH1x00Configurator.GUI
 
 			if ((smsResponse.SmsResponseDataType & SmsResponseDataType.SignalLevel) == SmsResponseDataType.SignalLevel)
 			{
-				// ProgressBar.Value throws ArgumentOutOfRangeException when outside
-				// Minimum..Maximum; the designer sets Maximum to 32 here, so a signal level above
-				// 32 or below 0 fails the whole update and leaves the rows after it unchanged.
-				this.signalProgressBar.Value = smsResponse.SignalLevel;
+				// The designer sets Maximum to 32 here. A level outside Minimum..Maximum, such as
+				// 99 for a signal that cannot be detected, shows as an empty bar.
+				this.signalProgressBar.Value = smsResponse.SignalLevel >= this.signalProgressBar.Minimum && smsResponse.SignalLevel <= this.signalProgressBar.Maximum ? smsResponse.SignalLevel : this.signalProgressBar.Minimum;
 				this.signalTableLayoutPanel.Visible = true;
 			}
 			else

@@ -160,6 +160,10 @@ namespace GH1x00Configurator.GUI
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                SMS.Default.MessageStateChanged -= SMS_MessageStateChanged;
+            }
             base.Dispose(disposing);
         }
 

@@ -1,4 +1,7 @@
+using System.Windows.Forms;
 using GH1x00Configurator.GSM;
+using GH1x00Configurator.GUI;
+using GH1x00Configurator.Tests.Maps;
 using Xunit;
 
 namespace GH1x00Configurator.Tests.Gsm
@@ -30,6 +33,7 @@ namespace GH1x00Configurator.Tests.Gsm
             SmsResponseDataType.Location | SmsResponseDataType.BatteryLevel | SmsResponseDataType.Geofence)]
         [InlineData("CROSS! " + Head + "Fix:-33.5,-70.25 Sat:4", SmsResponseType.Cross, SmsResponseDataType.Location)]
         [InlineData("FIX! Id:A Imei:1", SmsResponseType.Fixture, SmsResponseDataType.None)]
+        [InlineData("FIX! " + Head + "Fix:, Sat:0 " + Network, SmsResponseType.Fixture, Full & ~SmsResponseDataType.Location)]
         public void EachResponseKindGivesItsTypeAndData(string text, SmsResponseType type, SmsResponseDataType data)
         {
             ISmsResponse response = parse(text);
@@ -49,6 +53,17 @@ namespace GH1x00Configurator.Tests.Gsm
             Assert.Equal(7, response.Satellites);
             Assert.Equal(80, response.BatLevel);
             Assert.Equal("+37061234567", response.Message.Address);
+        }
+
+        [Fact]
+        public void AnUndetectableSignalShowsAnEmptyBarAndTheRowsAfterIt()
+        {
+            using (SmsResponsePanel panel = new SmsResponsePanel())
+            {
+                panel.SmsResponse = parse("FIX! " + Head + Position + "Op:24601 Cell:1A2B Sig_Lvl:99 Bat_Lvl:80");
+                Assert.Equal(0, ((ProgressBar)MainFormFixture.Get(panel, "signalProgressBar")).Value);
+                Assert.Equal(80, ((ProgressBar)MainFormFixture.Get(panel, "batteryProgressBar")).Value);
+            }
         }
 
         [Theory]

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using GH1x00Configurator.Common.Config;
 using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Common.GUI.Conn;
+using GH1x00Configurator.GSM;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Tests.Maps;
 using GH1x00Configurator.Tests.Shared;
@@ -59,11 +60,43 @@ namespace GH1x00Configurator.Tests.Gsm
                     Assert.Equal(1, grid.Rows.Cast<DataGridViewRow>().Count(row => hello.Equals(row.Cells["messageTextColumn"].Value)));
                     Panel shown = (Panel)MainFormFixture.Get(form.PopupForm, "panel");
                     Assert.IsType<AlarmPopupPanel>(Assert.Single(shown.Controls.Cast<Control>()));
+
+                    // With a later alarm queued, marking all but the shown (first) one keeps that one.
+                    BindingSource alarms = (BindingSource)MainFormFixture.Get(form.PopupForm, "_bindingSource");
+                    object first = alarms[0];
+                    form.PopupForm.AddResponse(SmsResponseParser.ParseResponse(new SmsMessage(SmsPduTests.DeliverPdu("+37061234567",
+                        "ALARM! Id:GH1201 Imei:356895031234567 Time:2012/01/05 10:05:00 Bat_Lvl:79"))));
+                    alarms.MoveFirst();
+                    MainFormFixture.Call(form.PopupForm, "markAllButThisLinkLabel_LinkClicked", null, null);
+                    Assert.Same(first, Assert.Single(alarms.Cast<object>()));
                 }
                 finally
                 {
                     ConnHandler.ModemConnHandler.Disconnect();
                 }
+            }
+        }
+
+        [Fact]
+        public void AResponseOfAKnownTrackerWithNoCurrentProfileShowsAllTrackers()
+        {
+            ConfigManager manager = ConfigManager.Instance;
+            string imei = "35689503" + new Random().Next(1000000, 9999999);
+            Profile profile = manager.CreateProfile("sms-" + Guid.NewGuid().ToString("N"), imei, "1.5", "+37060000005", "");
+            object commands = MainFormFixture.Get(form, "smsCommands");
+            ComboBox filter = (ComboBox)MainFormFixture.Get(commands, "filterComboBox");
+            try
+            {
+                manager.ReleaseCurrentProfile();
+                filter.SelectedIndex = 1;
+                SmsMessage fix = new SmsMessage(SmsPduTests.DeliverPdu("+37060000005", "FIX! Id:GH1201 Imei:" + imei + " Time:2012/01/05 10:00:00 Fix:54.68,25.28 Sat:7"));
+                MainFormFixture.Call(commands, "interpreteReceivedSms", fix, true);
+                Assert.Equal(0, filter.SelectedIndex);
+            }
+            finally
+            {
+                filter.SelectedIndex = 0;
+                manager.RemoveProfile(profile);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using GH1x00Configurator.Common.TrackLog;
@@ -117,6 +118,12 @@ namespace GH1x00Configurator.Tests.Logs
             Assert.Empty(sms.ReadSms((byte)SmsMessageType.Received).Select("PDU = '" + pdu + "'"));
             Assert.True(sms.DeleteSms(Convert.ToInt64(stored[0]["SmsMessageId"])));
             Assert.Empty(sms.ReadSms((byte)SmsMessageType.Sent).Select("PDU = '" + pdu + "'"));
+
+            // Messages moved to the computer in this run are deleted from the store too.
+            List<SmsMessageRowData> moved = new List<SmsMessageRowData> { new SmsMessageRowData(Gsm.SmsPduTests.DeliverPdu("+37061234567", pdu), new DateTime(2024, 5, 1, 12, 0, 0)) };
+            SmsMessageStorage.Default.AddReceivedSmsMessages(moved);
+            Assert.True(SmsMessageStorage.Default.RemoveReceivedSmsMessages(moved));
+            Assert.Empty(sms.ReadSms((byte)SmsMessageType.Received).Select("PDU = '" + moved[0].PDU + "'"));
         }
 
         [Fact]

@@ -186,6 +186,27 @@ namespace GH1x00Configurator.Tests.Logs
                 Assert.True(tracker.Connect());
                 ReadFromTracker("eventPointsToolStripMenuItem1", 40);
             }
+            // The store's file cannot be written: the save fails and can be tried again.
+            string file = Path.Combine(StorageAccess.DataDirectory, "Storage.xml");
+            byte[] content = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+            try
+            {
+                using (MainFormFixture.Answer("OK"))
+                {
+                    Click("saveToolStripButton1");
+                }
+            }
+            finally
+            {
+                Directory.Delete(file);
+                if (content != null)
+                    File.WriteAllBytes(file, content);
+            }
+            Assert.True(Grid.Enabled);
+            Assert.True(((ToolStripItem)Member(Logs, "saveToolStripButton1")).Enabled);
+
             using (MainFormFixture.Answer("OK"))
             {
                 Click("saveToolStripButton1");

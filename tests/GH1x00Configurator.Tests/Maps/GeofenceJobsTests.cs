@@ -162,14 +162,44 @@ namespace GH1x00Configurator.Tests.Maps
             }
         }
 
+        /// <summary>
+        /// The window's two saves: the panel's button, and the window's own handler.
+        /// </summary>
+        private Action[] Saves
+        {
+            get
+            {
+                return new Action[]
+                {
+                    () => PanelButton("saveSettingsButton").PerformClick(),
+                    () => MainFormFixture.Call(form, "saveStatusStripButton_Click", null, EventArgs.Empty)
+                };
+            }
+        }
+
         [Fact]
         public void ChangedZonesGoToTheTrackerByCable()
         {
+            Open();
+            PanelButton("enableButton").PerformClick();
+            // A tracker that stops answering: each save fails and keeps the changes.
+            foreach (Action save in Saves)
+            {
+                using (TrackerStandIn gone = new TrackerStandIn())
+                {
+                    Assert.True(gone.Connect());
+                    ((System.Diagnostics.Process)MainFormFixture.Get(gone, "socat")).Kill();
+                    System.Threading.Thread.Sleep(200);
+                    using (MainFormFixture.Answer("Yes", "OK"))
+                    {
+                        save();
+                    }
+                }
+                Assert.NotEmpty(ConfigManager.Instance.ActiveConfiguration.ChangedMessages);
+            }
             using (TrackerStandIn tracker = new TrackerStandIn())
             {
-                Open();
                 Assert.True(tracker.Connect());
-                PanelButton("enableButton").PerformClick();
                 using (MainFormFixture.Answer("Yes", "OK"))
                 {
                     PanelButton("saveSettingsButton").PerformClick();
@@ -185,13 +215,33 @@ namespace GH1x00Configurator.Tests.Maps
         [Fact]
         public void ChangedZonesGoBySmsWhenOnlyTheModemIsConnected()
         {
+            // A modem that refuses to send: each save fails and keeps the changes.
+            using (ModemStandIn refusing = new ModemStandIn("--send-error 38"))
+            {
+                Assert.True(MainFormFixture.ConnectModem(refusing));
+                try
+                {
+                    Open();
+                    PanelButton("enableButton").PerformClick();
+                    foreach (Action save in Saves)
+                    {
+                        using (MainFormFixture.Answer("Yes", "OK"))
+                        {
+                            save();
+                        }
+                        Assert.NotEmpty(ConfigManager.Instance.ActiveConfiguration.ChangedMessages);
+                    }
+                }
+                finally
+                {
+                    ConnHandler.ModemConnHandler.Disconnect();
+                }
+            }
             using (ModemStandIn modem = new ModemStandIn())
             {
                 Assert.True(MainFormFixture.ConnectModem(modem));
                 try
                 {
-                    Open();
-                    PanelButton("enableButton").PerformClick();
                     using (MainFormFixture.Answer("Yes", "OK"))
                     {
                         PanelButton("saveSettingsButton").PerformClick();

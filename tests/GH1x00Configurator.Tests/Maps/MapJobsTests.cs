@@ -106,6 +106,35 @@ namespace GH1x00Configurator.Tests.Maps
         }
 
         [Fact]
+        public void ADrawingCancelledBeforeItRunsEndsCancelledAndItsIdIsFreeAgain()
+        {
+            PushpinCollection pins = new PushpinCollection();
+            pins.Add(new Pushpin("p", new Mapping.Point(54, 25)));
+            Guid task = Guid.NewGuid();
+            System.Collections.Generic.List<bool> ends = new System.Collections.Generic.List<bool>();
+            AddPushpinCollectionCompletedEventHandler done = (sender, e) => ends.Add(e.Cancelled);
+            main.Map.AddPushpinCollectionCompleted += done;
+            try
+            {
+                // The worker waits for the map's lock while its task is cancelled, twice.
+                lock (main.Map)
+                {
+                    main.Map.AddPushpinCollectionAsync(pins, false, false, task);
+                    main.Map.CancelAsync(task);
+                    main.Map.CancelAsync(task);
+                }
+                main.Map.AddPushpinCollectionAsync(pins, false, false, task);
+                Assert.True(MainWindow.WaitFor(() => ends.Count == 2));
+                MainWindow.WaitFor(() => false, 300);
+                Assert.Equal(new[] { true, false }, ends);
+            }
+            finally
+            {
+                main.Map.AddPushpinCollectionCompleted -= done;
+            }
+        }
+
+        [Fact]
         public void ClearRemovesPinsAndCirclesButRedrawsShownZones()
         {
             ConfigManager.Instance.ActiveConfiguration.FindFirstByType(Common.Messages.ConfigMessageType.GeoFence).Params[0].Value = "1";

@@ -5,17 +5,20 @@ using System.Threading;
 using System.Windows.Forms;
 using GH1x00Configurator.Common;
 using GH1x00Configurator.Common.Config;
+using GH1x00Configurator.Common.DB;
 using GH1x00Configurator.Configuration;
 using GH1x00Configurator.GUI;
 using GH1x00Configurator.Properties;
+using GH1x00Configurator.Tests.Gps;
+using GH1x00Configurator.Tests.Maps;
 using GH1x00Configurator.Tests.Shared;
 using Xunit;
 
 namespace GH1x00Configurator.Tests.Start
 {
     /// <summary>
-    /// The main window as Program.Main starts it: its pages, its edit commands, what closing saves
-    /// and minimising to the tray.
+    /// The main window as Program.Main starts it: its pages, its edit commands, its PIN check, what
+    /// closing saves and minimising to the tray.
     /// </summary>
     [Collection("MainWindow")]
     public class MainWindowTests : IDisposable
@@ -61,6 +64,43 @@ namespace GH1x00Configurator.Tests.Start
 
             Field<ToolStripButton>("mapsToolStripButton").PerformClick();
             Assert.Same(Field<SplitContainer>("mapAndTrackLogContainer"), Shown);
+        }
+
+        [Fact]
+        public void AListedProfileIsEditedAlsoWhenNoneIsCurrent()
+        {
+            ConfigManager manager = ConfigManager.Instance;
+            Profile profile = manager.CreateProfile("edit-" + Guid.NewGuid().ToString("N"), "", "1.0", "", "");
+            try
+            {
+                ListView profiles = Field<ListView>("profilesListView");
+                profiles.SelectedItems.Clear();
+                profiles.Items.Cast<ListViewItem>().Single(item => item.Text == profile.Name).Selected = true;
+                // As after a connected tracker's registration was declined.
+                manager.ReleaseCurrentProfile();
+                using (MainFormFixture.Answer("Cancel"))
+                {
+                    typeof(MainForm).GetMethod("profilesListView_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(MainWindow.Form, new object[] { profiles, EventArgs.Empty });
+                }
+                Assert.Null(manager.CurrentProfile);
+            }
+            finally
+            {
+                manager.RemoveProfile(profile);
+            }
+        }
+
+        [Fact]
+        public void CancellingTheDevicePinOfALockedTrackerEndsThePinCheckAsCancelled()
+        {
+            using (TrackerStandIn standIn = new TrackerStandIn("--locked --sim pin"))
+            using (MainFormFixture.Answer("Cancel"))
+            {
+                Assert.True(standIn.Connect());
+                Assert.True(MainWindow.Form.CheckPinStatus());
+                Assert.True(GH1x00Configurator.GPS.GpsSerialPort.Instance.IsConnected);
+            }
         }
 
         [Fact]
