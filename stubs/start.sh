@@ -7,9 +7,9 @@
 # copy it restarted) ends. Usage: bash stubs/start.sh
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
-out="$root/004_GH1x00Configurator/bin/Debug/net48"
+out="$root/src/GH1x00Configurator/bin/Debug/net48"
 
-dotnet build "$root/004_GH1x00Configurator/GH1x00Configurator.csproj" -nologo -v quiet
+dotnet build "$root/src/GH1x00Configurator/GH1x00Configurator.csproj" -nologo -v quiet
 gcc -shared -fPIC -o "$out/libptyshim.so" "$root/stubs/ptyshim/ptyshim.c" -ldl
 gcc -shared -fPIC -o "$out/libuser32.so" "$root/stubs/user32/user32.c"
 export PTYSHIM="$out/libptyshim.so"

@@ -18,7 +18,7 @@ import urllib.parse
 import xml.etree.ElementTree as ET
 
 HERE = os.path.dirname(os.path.abspath(__file__))
-DEFAULT_CONFIG = os.path.join(HERE, "..", "..", "004_GH1x00Configurator", "data", "DefaultConfiguration.xml")
+DEFAULT_CONFIG = os.path.join(HERE, "..", "..", "src", "GH1x00Configurator", "data", "DefaultConfiguration.xml")
 TIME_FORMAT = "%Y-%m-%dT%H:%M:%S"
 
 
