@@ -92,9 +92,9 @@ namespace GH1x00Configurator.Mapping
         {
             // Each provider gets its closing routine before the shared preferences are written, so
             // settings changed during closing are saved too.
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
-                veContainer.Closing();
+                map.Closing();
             }
             MapConfig.Default.Save();
         }
@@ -120,11 +120,11 @@ namespace GH1x00Configurator.Mapping
             int circleId = System.Threading.Interlocked.Increment(ref lastCircleId);
 
             Dictionary<IMap, int> dict = new Dictionary<IMap, int>(this.maps.Count);
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
                 // If a provider throws, the circle is already drawn on earlier providers but its
                 // id is never recorded.
-                dict.Add(veContainer,veContainer.DrawCircle(latitude, longitude, radius, thickness,zoom));
+                dict.Add(map,map.DrawCircle(latitude, longitude, radius, thickness,zoom));
             }
             circles.Add(circleId, dict);
             return circleId;
@@ -144,9 +144,9 @@ namespace GH1x00Configurator.Mapping
                 // The result is true only if every provider reports success; all providers are
                 // still asked even after one fails.
                 result = true;
-                foreach (IMap veContainer in circles[id].Keys)
+                foreach (IMap map in circles[id].Keys)
                 {
-                    result &= veContainer.DeleteCircle(circles[id][veContainer]);
+                    result &= map.DeleteCircle(circles[id][map]);
                 }
                 circles.Remove(id);
             }
@@ -161,9 +161,9 @@ namespace GH1x00Configurator.Mapping
             // Static circles are removed first, while their ids are still in the circle table,
             // before the table is emptied.
             ClearStaticCircles();
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
-                veContainer.DeleteAllCircles();
+                map.DeleteAllCircles();
             }
             circles.Clear();
         }
@@ -173,9 +173,9 @@ namespace GH1x00Configurator.Mapping
         /// </summary>
         public void DeleteAllPushpins()
         {
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
-                veContainer.DeleteAllPushpins();
+                map.DeleteAllPushpins();
             }
         }
 
@@ -219,17 +219,17 @@ namespace GH1x00Configurator.Mapping
             this.circleSelectionMode = true;
             this.OnEnteringCircleSelectionMode();
 
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
                 // With an id, each provider edits its own copy of that circle; an id not returned
                 // by DrawCircle throws KeyNotFoundException.
                 if (id != -1)
                 {
-                    veContainer.EnterCircleSelectionMode(circles[id][veContainer]);
+                    map.EnterCircleSelectionMode(circles[id][map]);
                 }
                 else
                 {
-                    veContainer.EnterCircleSelectionMode();
+                    map.EnterCircleSelectionMode();
                 }
             }
         }
@@ -264,9 +264,9 @@ namespace GH1x00Configurator.Mapping
             // is still true.
             this.OnExitingCircleSelectionMode();
 
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
-                veContainer.ExitCircleSelectionMode();
+                map.ExitCircleSelectionMode();
             }
             this.circleSelectionMode = false;
         }
@@ -280,16 +280,16 @@ namespace GH1x00Configurator.Mapping
             // not receive them.
             add
             {
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.CircleSelected += value;
+                    map.CircleSelected += value;
                 }
             }
             remove
             {
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.CircleSelected -= value;
+                    map.CircleSelected -= value;
                 }
             }
         }
@@ -311,9 +311,9 @@ namespace GH1x00Configurator.Mapping
                 // afterwards do not get it.
                 this.maxCircleRadius = value;
 
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.MaxCircleRadius = value;
+                    map.MaxCircleRadius = value;
                 }
             }
         }
@@ -329,9 +329,9 @@ namespace GH1x00Configurator.Mapping
             {
                 this.minCircleThickness = value;
 
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.MinCircleThickness = value;
+                    map.MinCircleThickness = value;
                 }
             }
         }
@@ -347,9 +347,9 @@ namespace GH1x00Configurator.Mapping
             {
                 this.maxCircleThickness = value;
 
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.MaxCircleThickness = value;
+                    map.MaxCircleThickness = value;
                 }
             }
         }
@@ -365,9 +365,9 @@ namespace GH1x00Configurator.Mapping
             {
                 this.minCircleRadius = value;
 
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.MinCircleRadius = value;
+                    map.MinCircleRadius = value;
                 }
             }
         }
@@ -379,16 +379,16 @@ namespace GH1x00Configurator.Mapping
         {
             add
             {
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.AddPushpinCollectionCompleted += value;
+                    map.AddPushpinCollectionCompleted += value;
                 }
             }
             remove
             {
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.AddPushpinCollectionCompleted -= value;
+                    map.AddPushpinCollectionCompleted -= value;
                 }
             }
         }
@@ -398,9 +398,9 @@ namespace GH1x00Configurator.Mapping
         /// </summary>
         public void ZoomToAllCircles()
         {
-            foreach (IMap veContainer in this.maps.Values)
+            foreach (IMap map in this.maps.Values)
             {
-                veContainer.ZoomToAllCircles();
+                map.ZoomToAllCircles();
             }
         }
 
@@ -420,16 +420,16 @@ namespace GH1x00Configurator.Mapping
         {
             add
             {
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.MapInitialized += value;
+                    map.MapInitialized += value;
                 }
             }
             remove
             {
-                foreach (IMap veContainer in this.maps.Values)
+                foreach (IMap map in this.maps.Values)
                 {
-                    veContainer.MapInitialized -= value;
+                    map.MapInitialized -= value;
                 }
             }
         }
@@ -472,7 +472,7 @@ namespace GH1x00Configurator.Mapping
             this.maps = new Dictionary<string, IMap>();
 
             List<string[]> filenames = scanForMaps();
-            IMap veContainer;
+            IMap map;
             string nameFromFilename;
 
             foreach (string[] filename in filenames)
@@ -481,12 +481,12 @@ namespace GH1x00Configurator.Mapping
                 try
                 {
                     // Each entry holds the DLL path and the full type name found by scanForMaps.
-                    veContainer = (IMap)Activator.CreateInstanceFrom(filename[0], filename[1]).Unwrap();
-                    if (veContainer.Available)
+                    map = (IMap)Activator.CreateInstanceFrom(filename[0], filename[1]).Unwrap();
+                    if (map.Available)
                     {
                         // Unavailable providers are dropped silently; a second provider with the
                         // same ID throws and is handled by the catch below.
-                        this.maps.Add(veContainer.ID, veContainer);
+                        this.maps.Add(map.ID, map);
                     }
                 }
                 catch (Exception ex)
