@@ -897,13 +897,12 @@ namespace GH1x00Configurator.Mapping.MapPoint {
             // once per circle and Closing calls it once.
             Location topPole = map.GetLocation(90, 0, 0);
             Location leftPole = map.GetLocation(0, -90, 0);
-            double circumference = map.Distance(topPole, map.GetLocation(-90, 0, 0));
-            double circumferenceHalfInMeters = circumference/2;
+            double poleToPoleDistance = map.Distance(topPole, map.GetLocation(-90, 0, 0));
+            double halfPoleToPoleDistance = poleToPoleDistance/2;
 
             // Latitude comes from the share of the pole-to-pole distance travelled from the north
-            // pole: a point a quarter of the way down gives 90 - 180*0.25 = 45. The variable named
-            // circumference holds the pole-to-pole distance, half of the full meridian.
-            latitude = 90 - 180*(map.Distance(topPole, location)/circumference);
+            // pole: a point a quarter of the way down gives 90 - 180*0.25 = 45.
+            latitude = 90 - 180*(map.Distance(topPole, location)/poleToPoleDistance);
             
             // Distance from the zero meridian at this latitude.
             double latitudeDistanceFromZeroMeridian = map.Distance(tryGetLocation(latitude, 0, 0), location);
@@ -914,13 +913,13 @@ namespace GH1x00Configurator.Mapping.MapPoint {
             // argument to cos is that distance over pole-to-pole distance times pi, the central
             // angle in radians.
             longitude = 180*ArcCos((Math.Cos(
-                (latitudeDistanceFromZeroMeridian*2*Math.PI)/(2*circumference)) -
+                (latitudeDistanceFromZeroMeridian*2*Math.PI)/(2*poleToPoleDistance)) -
                 Math.Sin(latitudeInRadians)*Math.Sin(latitudeInRadians))/
                 (Math.Cos(latitudeInRadians)*Math.Cos(latitudeInRadians)))/Math.PI;
             
             // If the zero meridian of longitude is on our right side while looking at the map (vs. the left where
             // x = 0 is), then make the longitude negative.
-            if (map.Distance(leftPole, location) < circumferenceHalfInMeters) {
+            if (map.Distance(leftPole, location) < halfPoleToPoleDistance) {
                 longitude = -longitude;
             }
         }
