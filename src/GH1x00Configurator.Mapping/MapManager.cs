@@ -569,7 +569,7 @@ namespace GH1x00Configurator.Mapping
         {
             // Cuts the text from the last dot on, e.g. C:\App\Mapping\Geo.Map.dll becomes
             // C:\App\Mapping\Geo.Map.
-            string nameFromFilename = fullName.Substring(0, fullName.Length -  (fullName.Length - fullName.LastIndexOf('.')));
+            string nameFromFilename = fullName.Substring(0, fullName.LastIndexOf('.'));
             char delimit;
 
             // If a dot is still left in the file part, the name is taken after it: Geo.Map gives
