@@ -163,40 +163,40 @@ namespace GH1x00Configurator.GUI
                             break;
                     }
                     break;
-                case 0x0219: // WM_DEVICECHANGE
+                case WM_DEVICECHANGE:
                     switch (m.WParam.ToInt32()) {
-                        case 0x0007: // DBT_DEVNODES_CHANGED
+                        case DBT_DEVNODES_CHANGED:
                             log.InfoFormat("DBT_DEVNODES_CHANGED");
                             break;
-                        case 0x8000: // DBT_DEVICEARRIVAL
+                        case DBT_DEVICEARRIVAL:
                             log.InfoFormat("DBT_DEVICEARRIVAL");
                             break;
-                        case 0x8001: // DBT_DEVICEQUERYREMOVE
+                        case DBT_DEVICEQUERYREMOVE:
                             log.InfoFormat("DBT_DEVICEQUERYREMOVE");
                             break;
-                        case 0x8002: // DBT_DEVICEQUERYREMOVEFAILED
+                        case DBT_DEVICEQUERYREMOVEFAILED:
                             log.InfoFormat("DBT_DEVICEQUERYREMOVEFAILED");
                             break;
-                        case 0x8003: // DBT_DEVICEREMOVEPENDING
+                        case DBT_DEVICEREMOVEPENDING:
                             log.InfoFormat("DBT_DEVICEREMOVEPENDING");
                             break;
-                        case 0x8004: // DBT_DEVICEREMOVECOMPLETE, device removed!
+                        case DBT_DEVICEREMOVECOMPLETE: // device removed!
                             // Only the common header is read first; its device type decides which
                             // larger structure the same LParam is then read as.
                             DEV_BROADCAST_HDR dbh = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
 
                             switch (dbh.dbcd_devicetype) {
-                                case 3: // DBT_DEVTYP_PORT, serial, parallel
+                                case DBT_DEVTYP_PORT: // serial, parallel
                                     break;
 
-                                case 6: // DBT_DEVTYP_HANDLE, file system handle
+                                case DBT_DEVTYP_HANDLE: // file system handle
                                     // LParam is read again as the handle layout because the header
                                     // alone does not carry the handle.
                                     DEV_BROADCAST_HANDLE dbh_ = (DEV_BROADCAST_HANDLE)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HANDLE));
                                     log.InfoFormat("DBT_DEVICEREMOVECOMPLETE DeviceType = DBT_DEVTYP_HANDLE, devtype={0}, handle={1}", dbh_.dbch_devicetype, dbh_.dbch_handle.ToInt32());
 
                                     break;
-                                case 5: // DBT_DEVTYP_DEVICEINTERFACE, indicates a class of devices.
+                                case DBT_DEVTYP_DEVICEINTERFACE: // indicates a class of devices.
                                     // The interface layout carries the device name and class guid
                                     // that GetDeviceInformation and GetPortName need.
                                     DEV_BROADCAST_DEVICEINTERFACE dbi = (DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_DEVICEINTERFACE));
@@ -237,7 +237,7 @@ namespace GH1x00Configurator.GUI
             // Windows reads the size field to know which broadcast layout was passed, so it must
             // match the marshalled size.
             devBroadcastDeviceInterface.dbcc_size = (uint)Marshal.SizeOf(devBroadcastDeviceInterface);
-            devBroadcastDeviceInterface.dbcc_devicetype = 5; // DBT_DEVTYP_DEVICEINTERFACE
+            devBroadcastDeviceInterface.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
             devBroadcastDeviceInterface.dbcc_classguid = GH1x00Configurator.Common.PortUtils.GUID_DEVINTERFACE_COMPORT;
 
             IntPtr DevBroadcastDeviceInterfaceBuffer = IntPtr.Zero;
@@ -249,7 +249,7 @@ namespace GH1x00Configurator.GUI
                 Marshal.StructureToPtr(devBroadcastDeviceInterface, DevBroadcastDeviceInterfaceBuffer, true);
 
                 // Register for DBT_DEVTYP_DEVICEINTERFACE (DEVICE_NOTIFY_WINDOW_HANDLE).
-                deviceNotifyHandle = RegisterDeviceNotification(Handle, DevBroadcastDeviceInterfaceBuffer, 0);
+                deviceNotifyHandle = RegisterDeviceNotification(Handle, DevBroadcastDeviceInterfaceBuffer, DEVICE_NOTIFY_WINDOW_HANDLE);
 
                 return true;
             }
@@ -272,7 +272,7 @@ namespace GH1x00Configurator.GUI
             DEV_BROADCAST_HANDLE devBroadcastHandle = new DEV_BROADCAST_HANDLE();
 
             devBroadcastHandle.dbch_size = (uint)Marshal.SizeOf(devBroadcastHandle);
-            devBroadcastHandle.dbch_devicetype = 6; // DBT_DEVTYP_HANDLE
+            devBroadcastHandle.dbch_devicetype = DBT_DEVTYP_HANDLE;
             // The raw handle is taken from the SafeFileHandle; the port must stay open while the
             // registration is in use.
             devBroadcastHandle.dbch_handle = portHandle.DangerousGetHandle();
@@ -285,7 +285,7 @@ namespace GH1x00Configurator.GUI
 
                 // Register for DBT_DEVTYP_HANDLE (DEVICE_NOTIFY_WINDOW_HANDLE). The handle is kept
                 // for StopHandleNotification.
-                handleNotifyHandle = RegisterDeviceNotification(Handle, DevBroadcastHandleBuffer, 0);
+                handleNotifyHandle = RegisterDeviceNotification(Handle, DevBroadcastHandleBuffer, DEVICE_NOTIFY_WINDOW_HANDLE);
 
                 return true;
             }
