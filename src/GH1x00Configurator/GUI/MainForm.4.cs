@@ -365,9 +365,9 @@ namespace GH1x00Configurator.GUI
 
             // These toolbar entries are addressed by position, so reordering the toolbar items
             // changes which buttons get enabled.
-            ToolStripItem readsendconfig = configToolStrip.Items[0];
-            ToolStripItem readconfig = configToolStrip.Items[1];
-            configToolStrip.Items[2].Enabled = readconfig.Enabled = readsendconfig.Enabled = true;
+            ToolStripItem readItem = configToolStrip.Items[0];
+            ToolStripItem sendAllItem = configToolStrip.Items[1];
+            configToolStrip.Items[2].Enabled = sendAllItem.Enabled = readItem.Enabled = true;
 
             readConfigurationToolStripMenuItem.Enabled = true;
             sendConfigurationToolStripMenuItem1.Enabled = true;
@@ -478,9 +478,9 @@ namespace GH1x00Configurator.GUI
             sendConfigurationToolStripMenuItem1.Enabled = false;
             timeToolStripMenuItem.Enabled = false;
             sendChangesToolStripMenuItem2.Enabled = false;
-            ToolStripItem readsendconfig = configToolStrip.Items[0];
-            ToolStripItem readconfig = configToolStrip.Items[1];
-            configToolStrip.Items[2].Enabled = readconfig.Enabled = readsendconfig.Enabled = false;
+            ToolStripItem readItem = configToolStrip.Items[0];
+            ToolStripItem sendAllItem = configToolStrip.Items[1];
+            configToolStrip.Items[2].Enabled = sendAllItem.Enabled = readItem.Enabled = false;
             resetConfigurationsToolStripMenuItem.Enabled = false;
 
             deviceInfoToolStripMenuItem.Enabled = false;
@@ -1035,11 +1035,11 @@ namespace GH1x00Configurator.GUI
 
         private void InitShowHideNavPanel()
         {
-            bool isShown = Properties.Settings.Default.HideNavigationPane;
+            bool isHidden = Properties.Settings.Default.HideNavigationPane;
             string s;
             // The label names the action the button will perform, the opposite of the pane's
             // current state.
-            if (!isShown)
+            if (!isHidden)
             {
                 toolStripMenuItem2.Text = hidePanelToolStripButton.Text = s = Resources.HideNavPanel;
             }
