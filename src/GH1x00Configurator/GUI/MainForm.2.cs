@@ -232,8 +232,8 @@ namespace GH1x00Configurator.GUI
       AppConfig.Default.InitDeviceNotification = false;
       if (AppConfig.Default.InitDeviceNotification)
       {
-        bool success1 = InitializeDeviceNotification();
-        log.Debug(success1 ? "DeviceNotification OK" : "DeviceNotification FAILED");
+        bool notificationInitialized = InitializeDeviceNotification();
+        log.Debug(notificationInitialized ? "DeviceNotification OK" : "DeviceNotification FAILED");
       }
 
       trackLogToolStripButton.Text = global::GH1x00Configurator.Properties.Resources.ShowTrackLog;
