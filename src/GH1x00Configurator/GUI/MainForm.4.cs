@@ -302,7 +302,7 @@ namespace GH1x00Configurator.GUI
         /// </summary>
         private void profilesListView_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == '\r')
             {
                 if (editSelectedListViewProfile())
                 {
