@@ -1250,17 +1250,16 @@ namespace GH1x00Configurator.GUI
 					ISmsResponse response = parseSmsResponse( e.RowIndex );
 					if( response != null && response is ISmsResponse )
 					{
-						ISmsResponse sensorResponse = (ISmsResponse)response;
 						if( response.SmsResponseType == SmsResponseType.Alarm )
 						{
 							e.Value = transformImage( Resources.Icon_Error.ToBitmap() );
-							if( ( sensorResponse.SmsResponseDataType & SmsResponseDataType.Location ) == SmsResponseDataType.Location && MapPanel.Default.MapAvailable )
+							if( ( response.SmsResponseDataType & SmsResponseDataType.Location ) == SmsResponseDataType.Location && MapPanel.Default.MapAvailable )
 							{
 								dataGridView[e.ColumnIndex, e.RowIndex].ToolTipText = Resources.CommandShowOnMap;
 							}
 							e.FormattingApplied = true;
 						}
-						else if( ( sensorResponse.SmsResponseDataType & SmsResponseDataType.Location ) == SmsResponseDataType.Location && MapPanel.Default.MapAvailable )
+						else if( ( response.SmsResponseDataType & SmsResponseDataType.Location ) == SmsResponseDataType.Location && MapPanel.Default.MapAvailable )
 						{
 							if( MapManager.Default.Maps[MapPanel.Default.ActiveMapId].MapIcon != null )
 							{
