@@ -901,8 +901,7 @@ namespace GH1x00Configurator.GUI
 				// equality decides whether rows with the same PDU collapse into one.
 				dict[new SmsMessage( data.PDU )] = data;
 			}
-			List<DataRow>dataRowList = FillMessageTable( dict );
-			return dataRowList;
+			return FillMessageTable( dict );
 		}
 
 		/// <summary>
