@@ -53,14 +53,14 @@ namespace GH1x00Configurator.GUI
             {
                 // The message address keys the title, the stop tracking and the SMS recipient. The
                 // profile lookup below uses smsResponse.Imei instead.
-                string imei = smsResponse.Message.Address;
+                string phoneNumber = smsResponse.Message.Address;
                 // An alarm-off message is still an Alarm response. Only its text prefix tells it
                 // apart, and it decides the briefs text and whether the stop button is enabled.
                 bool alarmEnd = smsResponse.Message.MessageText.StartsWith(ALARM_OFF_PREFIX);
 
                 IFormatProvider formatProvider = System.Globalization.CultureInfo.CurrentCulture;
                 var titleBuilder = new StringBuilder();
-                titleBuilder.AppendFormat(formatProvider, Properties.Resources.AlarmFromFormat, imei);
+                titleBuilder.AppendFormat(formatProvider, Properties.Resources.AlarmFromFormat, phoneNumber);
                 if (!String.IsNullOrEmpty(smsResponse.Time))
                 {
                     titleBuilder.AppendFormat(formatProvider, Properties.Resources.CommaSpaceTimeFormat, smsResponse.Time);
@@ -88,7 +88,7 @@ namespace GH1x00Configurator.GUI
                 }
                 else
                 {
-                    alarmLabel.Text = string.Format(formatProvider, Properties.Resources.AlarmReceivedFromFormat, imei);
+                    alarmLabel.Text = string.Format(formatProvider, Properties.Resources.AlarmReceivedFromFormat, phoneNumber);
                     emergencyBriefsTextBox.Text = string.Empty;
                 }
                 // Runs after the profile branch, so the turned-off notice replaces any briefs text
@@ -121,7 +121,7 @@ namespace GH1x00Configurator.GUI
                         {
                             // An alarm seen earlier stays non-stoppable once a later alarm-off
                             // from the same sender has been recorded.
-                            if (_stoppedPhoneNumbers.Contains(imei))
+                            if (_stoppedPhoneNumbers.Contains(phoneNumber))
                             {
                                 stopAlarmButton.Enabled = false; // alarm already turned off
                             }
@@ -139,14 +139,14 @@ namespace GH1x00Configurator.GUI
                         _cachedResponses.Add(smsResponse);
                         if (alarmEnd)
                         {
-                            _stoppedPhoneNumbers.Add(imei);
+                            _stoppedPhoneNumbers.Add(phoneNumber);
                             stopAlarmButton.Enabled = false; // alarm already turned off
                         }
                         else
                         {
-                            if (_stoppedPhoneNumbers.Contains(imei))
+                            if (_stoppedPhoneNumbers.Contains(phoneNumber))
                             {
-                                _stoppedPhoneNumbers.Remove(imei);
+                                _stoppedPhoneNumbers.Remove(phoneNumber);
                             }
                             stopAlarmButton.Enabled = true;
                         }
@@ -192,7 +192,7 @@ namespace GH1x00Configurator.GUI
             ISmsResponse smsResponse = _bindingSource.Current as ISmsResponse;
             if (smsResponse != null)
             {
-                string phoneOrImei = smsResponse.Message.Address;
+                string phoneNumber = smsResponse.Message.Address;
                 try
                 {
                     string smsCommand = ALARM_STOP;
@@ -217,7 +217,7 @@ namespace GH1x00Configurator.GUI
                     // Disabled before sending to block a second click. The exception handler
                     // re-enables it and rethrows after logging.
                     stopAlarmButton.Enabled = false;
-                    SMS.Default.SendSMSAsync(phoneOrImei, smsCommand);                    
+                    SMS.Default.SendSMSAsync(phoneNumber, smsCommand);                    
                 }
                 catch (Exception except)
                 {
