@@ -124,11 +124,11 @@ namespace GH1x00Configurator.GUI
             this.Controls.Add(this.statusStrip);
             this.Controls.Add(this._geoItemsPanel);
 
-            IList<GeoMessageView> _geoMessageViews = MessageViewFactory.GeofenceViewList;
+            IList<GeoMessageView> geoMessageViews = MessageViewFactory.GeofenceViewList;
 
-            if(_geoMessageViews != null && _geoMessageViews.Count > 0)
+            if(geoMessageViews != null && geoMessageViews.Count > 0)
             {
-                foreach(GeoMessageView zone in _geoMessageViews)
+                foreach(GeoMessageView zone in geoMessageViews)
                 {
                     // A PropertyChanged handler is attached on every rebuild and is never detached
                     // in this class, so a zone view that is reused across refreshes gets another
