@@ -48,7 +48,7 @@ namespace GH1x00Configurator.GUI
         private ISmsResponse lastSmsAlarm;
         private ISmsResponse lastSmsSystemInfo;
         private ISmsResponse lastSmsGeofence;
-        private DateTime laterDateSms;
+        private DateTime earliestSmsDate;
         private Dictionary<SmsResponseType, ISmsResponse> lastSmsResponses;
 
         private readonly int minGroupBoxHeight;
@@ -199,20 +199,20 @@ namespace GH1x00Configurator.GUI
         /// </summary>
         public void SetDateFromDateTimePicker()
         {
-            laterDateSms = DateTime.Now;
-            if(lastSmsFixture != null && lastSmsFixture.Message.TimeStamp < laterDateSms)
-                laterDateSms = lastSmsFixture.Message.TimeStamp;
-            if (lastSmsAlarm != null && lastSmsAlarm.Message.TimeStamp < laterDateSms)
-                laterDateSms = lastSmsAlarm.Message.TimeStamp;
-            if (lastSmsSystemInfo != null && lastSmsSystemInfo.Message.TimeStamp < laterDateSms)
-                laterDateSms = lastSmsSystemInfo.Message.TimeStamp;
-            if (lastSmsGeofence != null && lastSmsGeofence.Message.TimeStamp < laterDateSms)
-                laterDateSms = lastSmsGeofence.Message.TimeStamp;
+            earliestSmsDate = DateTime.Now;
+            if(lastSmsFixture != null && lastSmsFixture.Message.TimeStamp < earliestSmsDate)
+                earliestSmsDate = lastSmsFixture.Message.TimeStamp;
+            if (lastSmsAlarm != null && lastSmsAlarm.Message.TimeStamp < earliestSmsDate)
+                earliestSmsDate = lastSmsAlarm.Message.TimeStamp;
+            if (lastSmsSystemInfo != null && lastSmsSystemInfo.Message.TimeStamp < earliestSmsDate)
+                earliestSmsDate = lastSmsSystemInfo.Message.TimeStamp;
+            if (lastSmsGeofence != null && lastSmsGeofence.Message.TimeStamp < earliestSmsDate)
+                earliestSmsDate = lastSmsGeofence.Message.TimeStamp;
 
-            if (dateFromDateTimePicker.Value != laterDateSms)
+            if (dateFromDateTimePicker.Value != earliestSmsDate)
             {
                 dateFromDateTimePicker.ValueChanged -= dateFromDateTimePicker_ValueChanged;
-                dateFromDateTimePicker.Value = laterDateSms;
+                dateFromDateTimePicker.Value = earliestSmsDate;
                 dateFromDateTimePicker.ValueChanged += dateFromDateTimePicker_ValueChanged;
             }
         }
