@@ -135,13 +135,13 @@ namespace GH1x00Configurator.GUI
             // or profile shows empty, not a stale value.
             clear();
 
-            bool smsReceived = false;
+            bool inboxRefreshed = false;
             // Inbox refresh runs when forced, or when asked and the inbox shows the wrong source:
             // phone messages shown while disconnected, or local messages shown while connected. In
             // every other case the inbox is left as it is.
             if (forseInboxRefresh || (refreshInboxIfNeaded && MainForm.Default.SmsInbox.PhoneMessagesShowing && !SMS.Default.IsConnected) || (refreshInboxIfNeaded && !MainForm.Default.SmsInbox.PhoneMessagesShowing && SMS.Default.IsConnected))
             {
-                smsReceived = MainForm.Default.SmsInbox.RefreshMessages();
+                inboxRefreshed = MainForm.Default.SmsInbox.RefreshMessages();
             }
 
             List<SmsMessage> messages = new List<SmsMessage>();
