@@ -935,8 +935,6 @@ namespace GH1x00Configurator.GUI
 			// Remembers whether the log had already been saved before filtering, so that Reset can
 			// restore the Save button to the right state.
 			logSavedBeforeFiltering = !saveToolStripButton1.Enabled;
-			Profile current;
-			current = ConfigManager.Instance.CurrentProfile;
 			saveToolStripButton1.Enabled = false;
 			int profileId = GetProfileId();
 			// A filtered view can be saved as a new log only when rows remain and a profile is
@@ -1376,8 +1374,7 @@ namespace GH1x00Configurator.GUI
 
 		private void toolStripButton1_Click(object sender, EventArgs e)
 		{
-			bool collapsed = splitContainer.Panel1Collapsed;
-			splitContainer.Panel1Collapsed = !collapsed;
+			splitContainer.Panel1Collapsed = !splitContainer.Panel1Collapsed;
 		}
 
 		private void openToolStripButton_Click(object sender, EventArgs e)
@@ -1609,8 +1606,7 @@ namespace GH1x00Configurator.GUI
 
 		private void colorizeToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			bool Colorize = _colorizeTrackGrid;
-			_colorizeTrackGrid = !Colorize;
+			_colorizeTrackGrid = !_colorizeTrackGrid;
 			dataGridView.Refresh();
 		}
 
