@@ -484,11 +484,11 @@ namespace GH1x00Configurator.GUI
 			// with OR, so the result is Done only if that OR still equals Done.
 			if (logType == LogType.AllPoints)
 			{
-				status = _serialPort.DeleteTrackLog(0);
+				status = _serialPort.DeleteTrackLog((Int32)LogType.EventPoints);
 				Application.DoEvents();
-				status |= _serialPort.DeleteTrackLog(1);
+				status |= _serialPort.DeleteTrackLog((Int32)LogType.PeriodicalPoints);
 				Application.DoEvents();
-				status |= _serialPort.DeleteTrackLog(2);
+				status |= _serialPort.DeleteTrackLog((Int32)LogType.AlarmPoints);
 				Application.DoEvents();
 			}
 			else
