@@ -1070,14 +1070,14 @@ namespace GH1x00Configurator.GUI
 					// Each space-separated token is parsed as UInt16 and shown as 4 hex digits; a
 					// token that fails to parse shows as 0000. For example, "260 4097" is shown as
 					// "0104 1001". Any other number of tokens keeps the original text.
-					String[] array = Array.ConvertAll<string, string>(e.Value.ToString().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), new Converter<string, string>(delegate (string str) {
+					String[] hexParts = Array.ConvertAll<string, string>(e.Value.ToString().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), new Converter<string, string>(delegate (string str) {
 						// Tokens that do not parse keep the value 0.
 						UInt16 val = 0;
 						UInt16.TryParse(str, out val);
 						return val.ToString("X4");
 					}));
-					if (array.Length == 2)
-						e.Value = array[0] + " " + array[1];
+					if (hexParts.Length == 2)
+						e.Value = hexParts[0] + " " + hexParts[1];
 					e.FormattingApplied = true;
 				}
 			}
@@ -1588,12 +1588,12 @@ namespace GH1x00Configurator.GUI
 			DataGridViewSelectedRowCollection selectedRows = dataGridView.SelectedRows;
 			if (selectedRows.Count > 0)
 			{
-				int[] array = new int[selectedRows.Count];
+				int[] rowIndexArray = new int[selectedRows.Count];
 				for (int i = 0; i < selectedRows.Count; i++)
 				{
-					array[i] = selectedRows[i].Index;
+					rowIndexArray[i] = selectedRows[i].Index;
 				}
-				_listControler.ShowOnMap(array, localTimeToolStripCheckBox.Checked);
+				_listControler.ShowOnMap(rowIndexArray, localTimeToolStripCheckBox.Checked);
 			}
 		}
 
