@@ -600,7 +600,7 @@ namespace GH1x00Configurator.GUI
 				if (_internalLogBindingSource == null)
 				{
 					_internalLogBindingSource = new InternalLogBindingSource(profileId);
-					_internalLogBindingSource.SaveLogProgressChanged += new ProgressChangedEventHandler(ProfileLogControler_SaveLogProgressChanged);
+					_internalLogBindingSource.SaveLogProgressChanged += new ProgressChangedEventHandler(InternalLogBindingSource_SaveLogProgressChanged);
 
 					logsDataGridView.DataSource = _internalLogBindingSource;
 				}
@@ -824,7 +824,7 @@ namespace GH1x00Configurator.GUI
 			}
 		}
 
-		private void ProfileLogControler_SaveLogProgressChanged(object sender, ProgressChangedEventArgs e)
+		private void InternalLogBindingSource_SaveLogProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
 			ReportProgress(e.ProgressPercentage);
 			// A report of 100 hides the progress bar again straight away.
