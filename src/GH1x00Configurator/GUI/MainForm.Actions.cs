@@ -124,11 +124,11 @@ namespace GH1x00Configurator.GUI
         {
             // Toggles the navigation pane and stores the new state so it is restored on the next
             // start.
-            this.umainSplitContainer.Panel1Collapsed = !this.umainSplitContainer.Panel1Collapsed;
+            this.mainSplitContainer.Panel1Collapsed = !this.mainSplitContainer.Panel1Collapsed;
 
-            Properties.Settings.Default.HideNavigationPane = this.umainSplitContainer.Panel1Collapsed;
+            Properties.Settings.Default.HideNavigationPane = this.mainSplitContainer.Panel1Collapsed;
             string caption;
-            if (this.umainSplitContainer.Panel1Collapsed)
+            if (this.mainSplitContainer.Panel1Collapsed)
             {
                 this.toolStripMenuItem2.Text = this.hidePanelToolStripButton.Text = caption = Properties.Resources.ShowNavPanel;
                 this.hidePanelToolStripButton.Image = Properties.Resources.ShowNavPanel1;
@@ -455,7 +455,7 @@ namespace GH1x00Configurator.GUI
         {
             // Checked before ShowMaps, because ShowMaps may move the container. The toggle only
             // applies if the container was already showing.
-            bool wasInContainer = this.umainSplitContainer.Panel2.Controls.Contains(this.mapAndTrackLogContainer);
+            bool wasInContainer = this.mainSplitContainer.Panel2.Controls.Contains(this.mapAndTrackLogContainer);
             ShowMaps();
 
             if (wasInContainer)
@@ -545,7 +545,7 @@ namespace GH1x00Configurator.GUI
             if (!form.Visible)
             {
                 int offset = 5;
-                Point umainSplitContainer_right_top = this.umainSplitContainer.PointToScreen(new Point(this.umainSplitContainer.Right, this.umainSplitContainer.Top));
+                Point umainSplitContainer_right_top = this.mainSplitContainer.PointToScreen(new Point(this.mainSplitContainer.Right, this.mainSplitContainer.Top));
                 // Places the form inside the top-right corner of the split container, inset by 5
                 // pixels on both axes.
                 form.Location = new Point(umainSplitContainer_right_top.X - form.Width - offset, umainSplitContainer_right_top.Y + offset);
@@ -949,7 +949,7 @@ namespace GH1x00Configurator.GUI
             if (!geoForm.Visible)
             {
                 int offset = 5;
-                Point umainSplitContainer_right_top = this.umainSplitContainer.PointToScreen(new Point(this.umainSplitContainer.Right, this.umainSplitContainer.Top));
+                Point umainSplitContainer_right_top = this.mainSplitContainer.PointToScreen(new Point(this.mainSplitContainer.Right, this.mainSplitContainer.Top));
                 geoForm.Location = new Point(umainSplitContainer_right_top.X - geoForm.Width - offset, umainSplitContainer_right_top.Y + offset);
                 geoForm.Show(this);
             }

@@ -131,12 +131,12 @@ namespace GH1x00Configurator.GUI
 
         private void mainSplitContainer_SplitterMoved(object sender, SplitterEventArgs e)
         {
-            Properties.Settings.Default.MainSplitterDistance = umainSplitContainer.SplitterDistance;
+            Properties.Settings.Default.MainSplitterDistance = mainSplitContainer.SplitterDistance;
         }
 
         private void navigationSplitContainer_SplitterMoved(object sender, SplitterEventArgs e)
         {
-            Properties.Settings.Default.NavigationSplitterDistance = vnavigationSplitContainer.SplitterDistance;
+            Properties.Settings.Default.NavigationSplitterDistance = navigationSplitContainer.SplitterDistance;
         }
 
         private void MainForm_Resize(object sender, EventArgs e)
@@ -756,7 +756,7 @@ namespace GH1x00Configurator.GUI
             ISmsList smsList = control as ISmsList;
             // Refresh and delete apply only while the inbox or sent items view is showing. Refresh
             // also needs a connected modem.
-            if (umainSplitContainer.Panel2.Controls.Contains(smsInbox) || umainSplitContainer.Panel2.Controls.Contains(smsSentItems))
+            if (mainSplitContainer.Panel2.Controls.Contains(smsInbox) || mainSplitContainer.Panel2.Controls.Contains(smsSentItems))
             {
                 if (SMS.Default.IsConnected)
                 {
@@ -969,9 +969,9 @@ namespace GH1x00Configurator.GUI
         private Control GetCurrentControl()
         {
             Control currentControl = null;
-            if (umainSplitContainer.Panel2.Controls.Count > 0)
+            if (mainSplitContainer.Panel2.Controls.Count > 0)
             {
-                currentControl = umainSplitContainer.Panel2.Controls[0];
+                currentControl = mainSplitContainer.Panel2.Controls[0];
             }
 
             return currentControl;
@@ -997,10 +997,10 @@ namespace GH1x00Configurator.GUI
                 // same view does not reload it.
                 if (GetCurrentControl() != control)
                 {
-                    umainSplitContainer.Panel2.Controls.Clear();
+                    mainSplitContainer.Panel2.Controls.Clear();
                     if (control != null)
                     {
-                        umainSplitContainer.Panel2.Controls.Add(control);
+                        mainSplitContainer.Panel2.Controls.Add(control);
                         if (control == smsCommands)
                             smsCommands.SetDateFromDateTimePicker();
                     }

@@ -11,8 +11,8 @@ namespace GH1x00Configurator.GUI {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.toolStripContainer = new System.Windows.Forms.ToolStripContainer();
             this.mainStatusStrip = new System.Windows.Forms.StatusStrip();
-            this.umainSplitContainer = new System.Windows.Forms.SplitContainer();
-            this.vnavigationSplitContainer = new System.Windows.Forms.SplitContainer();
+            this.mainSplitContainer = new System.Windows.Forms.SplitContainer();
+            this.navigationSplitContainer = new System.Windows.Forms.SplitContainer();
             this.gradientPanel111 = new Ascend.Windows.Forms.GradientPanel();
             this.userProfilesSplitContainer = new System.Windows.Forms.SplitContainer();
             this.profilesListView = new System.Windows.Forms.ListView();
@@ -21,7 +21,7 @@ namespace GH1x00Configurator.GUI {
             this.profilesImageList = new System.Windows.Forms.ImageList(this.components);
             this.mainButtonsPanel = new System.Windows.Forms.Panel();
             this.deviceInfoButton = new System.Windows.Forms.Button();
-            this.uSerProfilesGradientCaption = new Ascend.Windows.Forms.GradientCaption();
+            this.userProfilesGradientCaption = new Ascend.Windows.Forms.GradientCaption();
             this.navigationPane = new Ascend.Windows.Forms.NavigationPane();
             this.mapsNavigationPanePage = new Ascend.Windows.Forms.NavigationPanePage();
             this.mapsSplitContainer = new System.Windows.Forms.SplitContainer();
@@ -138,11 +138,11 @@ namespace GH1x00Configurator.GUI {
             this.toolStripContainer.ContentPanel.SuspendLayout();
             this.toolStripContainer.TopToolStripPanel.SuspendLayout();
             this.toolStripContainer.SuspendLayout();
-            this.umainSplitContainer.Panel1.SuspendLayout();
-            this.umainSplitContainer.SuspendLayout();
-            this.vnavigationSplitContainer.Panel1.SuspendLayout();
-            this.vnavigationSplitContainer.Panel2.SuspendLayout();
-            this.vnavigationSplitContainer.SuspendLayout();
+            this.mainSplitContainer.Panel1.SuspendLayout();
+            this.mainSplitContainer.SuspendLayout();
+            this.navigationSplitContainer.Panel1.SuspendLayout();
+            this.navigationSplitContainer.Panel2.SuspendLayout();
+            this.navigationSplitContainer.SuspendLayout();
             this.gradientPanel111.SuspendLayout();
             this.userProfilesSplitContainer.Panel1.SuspendLayout();
             this.userProfilesSplitContainer.Panel2.SuspendLayout();
@@ -174,7 +174,7 @@ namespace GH1x00Configurator.GUI {
             // toolStripContainer.ContentPanel
             // 
             resources.ApplyResources(this.toolStripContainer.ContentPanel, "toolStripContainer.ContentPanel");
-            this.toolStripContainer.ContentPanel.Controls.Add(this.umainSplitContainer);
+            this.toolStripContainer.ContentPanel.Controls.Add(this.mainSplitContainer);
             this.localizedHelpProvider1.SetShowHelp(this.toolStripContainer.ContentPanel, ((bool)(resources.GetObject("toolStripContainer.ContentPanel.ShowHelp"))));
             resources.ApplyResources(this.toolStripContainer, "toolStripContainer");
             this.localizedHelpProvider1.SetShowHelp(this.toolStripContainer.LeftToolStripPanel, ((bool)(resources.GetObject("toolStripContainer.LeftToolStripPanel.ShowHelp"))));
@@ -202,43 +202,43 @@ namespace GH1x00Configurator.GUI {
             this.localizedHelpProvider1.SetShowHelp(this.mainStatusStrip, ((bool)(resources.GetObject("mainStatusStrip.ShowHelp"))));
             this.mainStatusStrip.ShowItemToolTips = true;
             // 
-            // umainSplitContainer
+            // mainSplitContainer
             // 
-            this.umainSplitContainer.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            resources.ApplyResources(this.umainSplitContainer, "umainSplitContainer");
-            this.umainSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
-            this.umainSplitContainer.Name = "umainSplitContainer";
+            this.mainSplitContainer.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            resources.ApplyResources(this.mainSplitContainer, "mainSplitContainer");
+            this.mainSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.mainSplitContainer.Name = "mainSplitContainer";
             // 
-            // umainSplitContainer.Panel1
+            // mainSplitContainer.Panel1
             // 
-            this.umainSplitContainer.Panel1.Controls.Add(this.vnavigationSplitContainer);
-            this.localizedHelpProvider1.SetShowHelp(this.umainSplitContainer.Panel1, ((bool)(resources.GetObject("umainSplitContainer.Panel1.ShowHelp"))));
+            this.mainSplitContainer.Panel1.Controls.Add(this.navigationSplitContainer);
+            this.localizedHelpProvider1.SetShowHelp(this.mainSplitContainer.Panel1, ((bool)(resources.GetObject("mainSplitContainer.Panel1.ShowHelp"))));
             // 
-            // umainSplitContainer.Panel2
+            // mainSplitContainer.Panel2
             // 
-            resources.ApplyResources(this.umainSplitContainer.Panel2, "umainSplitContainer.Panel2");
-            this.localizedHelpProvider1.SetShowHelp(this.umainSplitContainer.Panel2, ((bool)(resources.GetObject("umainSplitContainer.Panel2.ShowHelp"))));
-            this.localizedHelpProvider1.SetShowHelp(this.umainSplitContainer, ((bool)(resources.GetObject("umainSplitContainer.ShowHelp"))));
-            this.umainSplitContainer.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.mainSplitContainer_SplitterMoved);
+            resources.ApplyResources(this.mainSplitContainer.Panel2, "mainSplitContainer.Panel2");
+            this.localizedHelpProvider1.SetShowHelp(this.mainSplitContainer.Panel2, ((bool)(resources.GetObject("mainSplitContainer.Panel2.ShowHelp"))));
+            this.localizedHelpProvider1.SetShowHelp(this.mainSplitContainer, ((bool)(resources.GetObject("mainSplitContainer.ShowHelp"))));
+            this.mainSplitContainer.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.mainSplitContainer_SplitterMoved);
             // 
-            // vnavigationSplitContainer
+            // navigationSplitContainer
             // 
-            resources.ApplyResources(this.vnavigationSplitContainer, "vnavigationSplitContainer");
-            this.vnavigationSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
-            this.vnavigationSplitContainer.Name = "vnavigationSplitContainer";
+            resources.ApplyResources(this.navigationSplitContainer, "navigationSplitContainer");
+            this.navigationSplitContainer.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.navigationSplitContainer.Name = "navigationSplitContainer";
             // 
-            // vnavigationSplitContainer.Panel1
+            // navigationSplitContainer.Panel1
             // 
-            this.vnavigationSplitContainer.Panel1.Controls.Add(this.gradientPanel111);
-            this.vnavigationSplitContainer.Panel1.Controls.Add(this.uSerProfilesGradientCaption);
-            this.localizedHelpProvider1.SetShowHelp(this.vnavigationSplitContainer.Panel1, ((bool)(resources.GetObject("vnavigationSplitContainer.Panel1.ShowHelp"))));
+            this.navigationSplitContainer.Panel1.Controls.Add(this.gradientPanel111);
+            this.navigationSplitContainer.Panel1.Controls.Add(this.userProfilesGradientCaption);
+            this.localizedHelpProvider1.SetShowHelp(this.navigationSplitContainer.Panel1, ((bool)(resources.GetObject("navigationSplitContainer.Panel1.ShowHelp"))));
             // 
-            // vnavigationSplitContainer.Panel2
+            // navigationSplitContainer.Panel2
             // 
-            this.vnavigationSplitContainer.Panel2.Controls.Add(this.navigationPane);
-            this.localizedHelpProvider1.SetShowHelp(this.vnavigationSplitContainer.Panel2, ((bool)(resources.GetObject("vnavigationSplitContainer.Panel2.ShowHelp"))));
-            this.localizedHelpProvider1.SetShowHelp(this.vnavigationSplitContainer, ((bool)(resources.GetObject("vnavigationSplitContainer.ShowHelp"))));
-            this.vnavigationSplitContainer.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.navigationSplitContainer_SplitterMoved);
+            this.navigationSplitContainer.Panel2.Controls.Add(this.navigationPane);
+            this.localizedHelpProvider1.SetShowHelp(this.navigationSplitContainer.Panel2, ((bool)(resources.GetObject("navigationSplitContainer.Panel2.ShowHelp"))));
+            this.localizedHelpProvider1.SetShowHelp(this.navigationSplitContainer, ((bool)(resources.GetObject("navigationSplitContainer.ShowHelp"))));
+            this.navigationSplitContainer.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.navigationSplitContainer_SplitterMoved);
             // 
             // gradientPanel111
             // 
@@ -315,13 +315,13 @@ namespace GH1x00Configurator.GUI {
             this.deviceInfoButton.UseVisualStyleBackColor = true;
             this.deviceInfoButton.Click += new System.EventHandler(this.deviceInfoButton_Click);
             // 
-            // uSerProfilesGradientCaption
+            // userProfilesGradientCaption
             // 
-            this.uSerProfilesGradientCaption.AntiAlias = true;
-            this.uSerProfilesGradientCaption.BackColor = System.Drawing.Color.FromArgb(0, 212, 208, 200);
-            resources.ApplyResources(this.uSerProfilesGradientCaption, "uSerProfilesGradientCaption");
-            this.uSerProfilesGradientCaption.Name = "uSerProfilesGradientCaption";
-            this.localizedHelpProvider1.SetShowHelp(this.uSerProfilesGradientCaption, ((bool)(resources.GetObject("uSerProfilesGradientCaption.ShowHelp"))));
+            this.userProfilesGradientCaption.AntiAlias = true;
+            this.userProfilesGradientCaption.BackColor = System.Drawing.Color.FromArgb(0, 212, 208, 200);
+            resources.ApplyResources(this.userProfilesGradientCaption, "userProfilesGradientCaption");
+            this.userProfilesGradientCaption.Name = "userProfilesGradientCaption";
+            this.localizedHelpProvider1.SetShowHelp(this.userProfilesGradientCaption, ((bool)(resources.GetObject("userProfilesGradientCaption.ShowHelp"))));
             // 
             // navigationPane
             // 
@@ -1304,11 +1304,11 @@ namespace GH1x00Configurator.GUI {
             this.toolStripContainer.TopToolStripPanel.PerformLayout();
             this.toolStripContainer.ResumeLayout(false);
             this.toolStripContainer.PerformLayout();
-            this.umainSplitContainer.Panel1.ResumeLayout(false);
-            this.umainSplitContainer.ResumeLayout(false);
-            this.vnavigationSplitContainer.Panel1.ResumeLayout(false);
-            this.vnavigationSplitContainer.Panel2.ResumeLayout(false);
-            this.vnavigationSplitContainer.ResumeLayout(false);
+            this.mainSplitContainer.Panel1.ResumeLayout(false);
+            this.mainSplitContainer.ResumeLayout(false);
+            this.navigationSplitContainer.Panel1.ResumeLayout(false);
+            this.navigationSplitContainer.Panel2.ResumeLayout(false);
+            this.navigationSplitContainer.ResumeLayout(false);
             this.gradientPanel111.ResumeLayout(false);
             this.userProfilesSplitContainer.Panel1.ResumeLayout(false);
             this.userProfilesSplitContainer.Panel2.ResumeLayout(false);

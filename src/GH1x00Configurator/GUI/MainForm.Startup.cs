@@ -155,8 +155,8 @@ namespace GH1x00Configurator.GUI
       Location = Settings.Default.MainFormLocation;
       WindowState = FormWindowState.Maximized;
       mapsSplitContainer.SplitterDistance = Settings.Default.MapsSplitterDistance;
-      vnavigationSplitContainer.SplitterDistance = Settings.Default.NavigationSplitterDistance;
-      umainSplitContainer.SplitterDistance = Settings.Default.MainSplitterDistance; 
+      navigationSplitContainer.SplitterDistance = Settings.Default.NavigationSplitterDistance;
+      mainSplitContainer.SplitterDistance = Settings.Default.MainSplitterDistance; 
 
       checkVisibleToolStrips();
       checkActiveToolBarButtons();
@@ -284,7 +284,7 @@ namespace GH1x00Configurator.GUI
       // The bottom pane must be tall enough for every visible navigation button; 5 buttons of 32
       // px give a 160 px minimum. This is worked out before the third page is hidden, and
       // navigationPaneHeight afterwards.
-      vnavigationSplitContainer.Panel2MinSize = navigationPane.VisibleButtonCount * navigationPane.ButtonHeight;
+      navigationSplitContainer.Panel2MinSize = navigationPane.VisibleButtonCount * navigationPane.ButtonHeight;
       navigationPane.NavigationPages[2].Visible = false;
       navigationPane.LessButtons();
       navigationPaneHeight = navigationPane.VisibleButtonCount * navigationPane.ButtonHeight;

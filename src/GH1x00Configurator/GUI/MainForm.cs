@@ -118,7 +118,7 @@ namespace GH1x00Configurator.GUI
         private Ascend.Windows.Forms.NavigationPanePage configurationNavigationPanePage;
         private Ascend.Windows.Forms.GradientPanel configurationGradientPanel;
         private Ascend.Windows.Forms.GradientPanel smsGradientPanel;
-        private System.Windows.Forms.SplitContainer umainSplitContainer;
+        private System.Windows.Forms.SplitContainer mainSplitContainer;
         private System.Windows.Forms.MenuStrip mainMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
@@ -138,9 +138,9 @@ namespace GH1x00Configurator.GUI
         private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
         private System.Windows.Forms.StatusStrip mainStatusStrip;
         private System.Windows.Forms.ListView mapsListView;
-        private Ascend.Windows.Forms.GradientCaption uSerProfilesGradientCaption;
+        private Ascend.Windows.Forms.GradientCaption userProfilesGradientCaption;
         private Ascend.Windows.Forms.GradientPanel gradientPanel111;
-        private System.Windows.Forms.SplitContainer vnavigationSplitContainer;
+        private System.Windows.Forms.SplitContainer navigationSplitContainer;
         private System.Windows.Forms.ToolStrip navigationToolStrip;
         private System.Windows.Forms.ToolStripContainer toolStripContainer;
         private System.Windows.Forms.LinkLabel sendConfigLinkLabel;

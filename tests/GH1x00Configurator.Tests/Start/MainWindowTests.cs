@@ -39,7 +39,7 @@ namespace GH1x00Configurator.Tests.Start
 
         private static Control Shown
         {
-            get { return Field<SplitContainer>("umainSplitContainer").Panel2.Controls[0]; }
+            get { return Field<SplitContainer>("mainSplitContainer").Panel2.Controls[0]; }
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace GH1x00Configurator.Tests.Start
         public void ClosingSavesTheLayoutTheNextStartReads()
         {
             MainWindow.Form.Size = new System.Drawing.Size(900, 700);
-            Field<SplitContainer>("umainSplitContainer").SplitterDistance = 333;
+            Field<SplitContainer>("mainSplitContainer").SplitterDistance = 333;
             typeof(MainForm).GetMethod("MainForm_FormClosing", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(MainWindow.Form, new object[] { MainWindow.Form, new FormClosingEventArgs(CloseReason.UserClosing, false) });
 
